@@ -1,0 +1,44 @@
+namespace RalleLor.DataModel
+{
+    using JaldeDor;
+    using JaldeDor.SQLDatabase;
+    using RalleLor.Products.InventoryStock;
+
+    using System.ComponentModel;
+    using System.Linq;
+    using System.Threading.Tasks;
+    using static JaldeDor.SQLDatabase.IJaldeDor;
+
+    /// <summary>
+    /// Inventory list table, one row per part number added.
+    /// </summary>
+    public class InventoryStocks : DatabaseModel<InventoryStockItemDto>
+    {
+        public InventoryStocks(IJaldeDor database) : base("InventoryStocks", database) { }
+        public override async Task<bool> AddNew(InventoryStockItemDto item)
+        {
+            item.ID = await SetItem(item);
+            return Items.Any(i => i.ID == item.ID);
+        }
+
+        /// <summary>
+        /// Finds the inventory row by group and part number, ignoring case. If none matches, null
+        /// is passed to the base delete.
+        /// </summary>
+        public void DeleteItem(StockItemDto stock)
+        {
+            InventoryStockItemDto stockItemDto = Items.FirstOrDefault(s => s.GroupName.Equals(stock.GroupName, System.StringComparison.InvariantCultureIgnoreCase) && s.PartNumber.Equals(stock.PartNumber, System.StringComparison.InvariantCultureIgnoreCase));
+            base.DeleteItem(stockItemDto);
+        }
+    }
+
+    public class InventoryStockItemDto : InventoryStockItem, IDataRow
+    {
+        /// <summary>
+        /// Stays -1 until AddNew stores the ID returned by SetItem.
+        /// </summary>
+        [Description("PRIMARY KEY")]
+        [DisplayName("ID")]
+        public int ID { get; set; } = -1;
+    }
+}
