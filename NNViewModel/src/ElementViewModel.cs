@@ -86,9 +86,22 @@ namespace NNViewModel
 
         #region Method
 
+        /// <summary>
+        /// A window shown as a dialog closes with DataApplied as its DialogResult, so a caller of
+        /// Window.ShowDialog gets the same answer as ShowDialog here; any other window just closes.
+        /// </summary>
         public void Close()
         {
-            Win?.Close();
+            var window = Win;
+            if (window == null) return;
+            try
+            {
+                window.DialogResult = DataApplied;
+            }
+            catch (InvalidOperationException)
+            {
+                window.Close();
+            }
         }
 
         /// <summary>

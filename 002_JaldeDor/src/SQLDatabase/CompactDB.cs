@@ -23,7 +23,7 @@ namespace JaldeDor.SQLDatabase
                 detail.DataSourcePath += ".sdf";
             }
 
-            TallaRio.DefaultPaths.SetPathAcces(detail.DataSourcePath);
+            NNViewModel.DefaultPaths.SetPathAcces(detail.DataSourcePath);
 
             // The Password part is added only for a non-empty password, e.g. "DataSource = a.sdf;
             // Password = x" or just "DataSource = a.sdf".

@@ -29,6 +29,15 @@ namespace JaldeDor.Views.UserLogin
             UpdateView(0);
         }
 
+        /// <summary>
+        /// The edited users are stored before the window closes.
+        /// </summary>
+        protected override void ApplyExecute(object parameter)
+        {
+            UserLoginList.Instance.Apply();
+            base.ApplyExecute(parameter);
+        }
+
         public NNViewModel.Command AddCommand
         {
             get; set;

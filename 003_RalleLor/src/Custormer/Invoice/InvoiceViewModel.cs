@@ -63,7 +63,7 @@ namespace RalleLor.Custormer.Invoice
             this.EditorContext = new SkinEditorViewModel(SHEET, skinLayoutItem, this.SaveDataTemplate)
             {
                 DataContext = this,
-                CanEdit = DataSource.AccessLevel == AccesLevelEnum.Admin,
+                CanEdit = DataSource.AccessLevel == AccesLevelEnum.Administrator,
                 SheetEnabled = DataSource.AccessLevel != AccesLevelEnum.User
             };
 

@@ -243,7 +243,7 @@ namespace RalleLor.WorkDetail.WorkSheet
             EditorContext = new SkinEditorViewModel(SHEET, dto, SaveDataTemplate)
             {
                 DataContext = this,
-                CanEdit = DataSource.AccessLevel == AccesLevelEnum.Admin,
+                CanEdit = DataSource.AccessLevel == AccesLevelEnum.Administrator,
                 SheetEnabled = DataSource.AccessLevel != AccesLevelEnum.Customer
             };
             CustomerItem = DataSource.Tables.Customers.Items.FirstOrDefault(x => x.CustomerRef == _bookAppointmentDto.CustomerRef);
@@ -294,7 +294,7 @@ namespace RalleLor.WorkDetail.WorkSheet
             InvoiceCommand.RaiseCanExecute();
             // Admin can always edit. Work level can edit only until a work number is allocated,
             // and other levels never can.
-            EditorContext.SheetEnabled = DataSource.AccessLevel == AccesLevelEnum.Admin ||
+            EditorContext.SheetEnabled = DataSource.AccessLevel == AccesLevelEnum.Administrator ||
                 DataSource.AccessLevel == AccesLevelEnum.Work && string.IsNullOrEmpty(WorkNumber);
             base.OnIdle(sender, e);
         }

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using JaldeDor;
+using JaldeDor.LoginInfo;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The local database of login entries, through DatabaseCollection and CompactDB on the SQL
+    /// Compact stand-in. DatabaseCollection is one shared instance, so these tests run in turn.
+    /// </summary>
+    [Collection("Local database")]
+    public class CompactTests : IDisposable
+    {
+        readonly string _folder = Directory.CreateTempSubdirectory("workshop").FullName;
+
+        public void Dispose() => Directory.Delete(_folder, true);
+
+        string PathOf(string name) => Path.Combine(_folder, name);
+
+        [Fact]
+        public async Task LoginEntryIsStoredAndFoundAsTheSelectedOne()
+        {
+            var collection = DatabaseCollection.Initialise(PathOf("local.sdf"));
+            Assert.True(File.Exists(PathOf("local.sdf")));
+
+            // As the database list does, the entries are read again after one is added.
+            await collection.AddNew("Garage");
+            await collection.UpdateDatebaseList();
+            var entry = collection["Garage1"];
+            entry.DatabaseType = DatabaseTypeEnum.SQLCompact;
+            entry.DataSourcePath = PathOf("garage.sdf");
+            entry.IsSelected = true;
+            Assert.True(entry.HasChanged);
+            await collection.Apply(entry);
+
+            // A second start reads the entry back from the file.
+            var selected = await DatabaseCollection.Initialise(PathOf("local.sdf")).ConnectToSelectedDatabaseItem();
+            Assert.Equal(("Garage1", DatabaseTypeEnum.SQLCompact, true), (selected.DataSource, selected.DatabaseType, selected.IsSelected));
+            Assert.True(File.Exists(PathOf("garage.sdf")));
+            Assert.True(selected.Database.ValidateDatabase());
+            Assert.Equal("Garage2", (await DatabaseCollection.Instance.AddNew("Garage")).DataSource);
+        }
+
+        [Fact]
+        public async Task NoEntryIsSelectedUntilOneIsMarked()
+        {
+            var collection = DatabaseCollection.Initialise(PathOf("local.sdf"));
+            await collection.AddNew("Garage");
+            Assert.Null(await collection.ConnectToSelectedDatabaseItem());
+        }
+
+        [Fact]
+        public async Task UserLoginsAreKeptInTheEntrysDatabase()
+        {
+            var collection = DatabaseCollection.Initialise(PathOf("local.sdf"));
+            var table = new UserLoginTable(collection.DefaultDatabaseItem.Database);
+            await table.GetItems();
+            Assert.True(await table.AddNew(new UserLoginModel { Username = "anna", Password = "pw", AccessLevel = AccesLevelEnum.Work }));
+
+            var user = (await new UserLoginTable(collection.DefaultDatabaseItem.Database).GetItems()).Single();
+            Assert.Equal(("anna", "pw", AccesLevelEnum.Work), (user.Username, user.Password, user.AccessLevel));
+        }
+
+        [Fact]
+        public async Task ApplicationKeyRowIsStoredPerEntryAndCode()
+        {
+            var collection = DatabaseCollection.Initialise(PathOf("local.sdf"));
+            var entry = collection.DefaultDatabaseItem;
+            await entry.ApplyKey("KEY-1");
+
+            var row = await new AppKeys(entry.Database).GetItem(entry.DataSource, entry.AppCode, NNViewModel.DefaultPaths.ApplicationName);
+            Assert.Equal("KEY-1", row.AppKey);
+            Assert.True(row.ID > 0);
+        }
+    }
+}
