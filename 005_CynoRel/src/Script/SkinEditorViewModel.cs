@@ -596,6 +596,8 @@ namespace CynoRel.Editor.PrinterInt
         //The following code finds the scaling factor if DPI Setting is not 100%
         private float getScalingFactor()
         {
+            // gdi32 is a Windows library; elsewhere the screen counts as unscaled.
+            if (!System.OperatingSystem.IsWindows()) return 1;
             float ScreenScalingFactor;
             // Example: 1080 physical lines reported as 864 logical lines gives 1080 / 864 = 1.25.
             System.IntPtr hdc = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero).GetHdc();
