@@ -17,6 +17,17 @@ using TimeHelper = JaldeDor.TimeHelper;
 namespace RalleLor.Appointment
 {
     /// <summary>
+    /// Interaction logic for AddAppointment.xaml
+    /// </summary>
+    public partial class AddAppointment : Window
+    {
+        public AddAppointment()
+        {
+            InitializeComponent();
+        }
+    }
+
+    /// <summary>
     /// Edit dialog for one booking. The bindable properties are a working copy. The copy goes back
     /// into _bookAppointmentDto only when CreateAppointment runs.
     /// </summary>

@@ -131,7 +131,7 @@ namespace RalleLor.DataModel
                 {
                     Application.Current.Shutdown();
                 }
-                Window window = new JaldeDor.Views.DatabaseCollectionView() { Owner = Application.Current.MainWindow };
+                Window window = new global::JaldeDor.Views.DatabaseCollectionView() { Owner = Application.Current.MainWindow };
                 window.ShowDialog();
                 DatabaseItem = await DatabaseCollection.Instance.GetSelectedDatabaseItem();
             }

@@ -9,19 +9,8 @@ using RalleLor.Products.Supplier;
 
 namespace RalleLor.DataModel
 {
-  public class StockList : DatabaseModel<StockItemDto>
+  public partial class StockList
   {
-    public StockList ( IJaldeDor database ) : base("StockList", database )
-      {
-      }
-
-      public override async Task<bool> AddNew ( StockItemDto item )
-      {
-        item.ID = await SetItem(item);
-
-        return Items.Any(i => i.ID == item.ID);
-      }
-      
       /// <summary>
       /// Only StockItemDto can be stored this way; any other IPart throws InvalidCastException.
       /// </summary>

@@ -10,7 +10,7 @@ namespace RalleLor.DataModel
     /// <summary>
     /// Stock parts table. Rows are saved without generating any reference.
     /// </summary>
-    public class StockList : DatabaseModel<StockItemDto>
+    public partial class StockList : DatabaseModel<StockItemDto>
     {
         public StockList(IJaldeDor database) : base("StockList", database) { }
         public override async Task<bool> AddNew(StockItemDto item)

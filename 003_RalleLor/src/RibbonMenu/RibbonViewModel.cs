@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 
-using TallaRio;
+using NNViewModel;
 using JaldeDor;
 using RalleLor.DataModel;
 using JaldeDor.Views;
@@ -51,6 +51,9 @@ namespace RalleLor.RibbonMenu
 
 			MobileSettingsCommand = new Command(MobileSettingsCommandExecute);
 			FTPSMSCommand = new Command(FTPSMSCommandExecute);
+
+			// Hidden until a login shows them, because their commands need the tables it loads.
+			ShowRibbonHome = ShowRibbonProducts = ShowRibbonCommunication = Visibility.Collapsed;
 
 			// Runs on every login. Only the Shop access level shows the Home, Products and
 			// Communication sections; any other level collapses all three. ShowRibbon is not

@@ -4,7 +4,7 @@ using System.ComponentModel;
 namespace RalleLor.Staff
 {
 
-    public class StaffProfileItem : DataModel.IStaffProfile
+    public class StaffProfileItem : IStaffProfile
     {
 
         [DisplayName("Staff Profile Ref")]

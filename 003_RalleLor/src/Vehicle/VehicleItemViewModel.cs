@@ -9,7 +9,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using IVehicle = RalleLor.DataModel.IVehicle;
+using IVehicle = RalleLor.Vehicle.IVehicle;
 
 namespace RalleLor.Vehicle
 {

@@ -12,7 +12,7 @@ namespace RalleLor.Custormer.Invoice
     using System.Linq;
     using System.Runtime.CompilerServices;
     using System.Windows;
-    using static JaldeDor.LoginInfo;
+    using JaldeDor.LoginInfo;
 
     /// <summary>
     /// Edits one invoice through bindable copies of its fields. On Apply the values are written

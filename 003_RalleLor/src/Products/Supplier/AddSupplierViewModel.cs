@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 
-using TallaRio;
+using NNViewModel;
 
 namespace RalleLor.Products.Supplier
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-using TallaRio;
+using NNViewModel;
 using RalleLor.DataModel;
 
 namespace RalleLor.Products.Supplier

@@ -1,4 +1,4 @@
-using TallaRio;
+using NNViewModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -10,7 +10,7 @@ using RalleLor.Custormer.Invoice;
 using RalleLor.DataModel;
 using CynoRel;
 using CynoRel.Editor;
-using TallaRio;
+using NNViewModel;
 
 namespace RalleLor.WorkDetail.WorkSheet
 {

@@ -1,0 +1,93 @@
+using System;
+using System.Runtime.CompilerServices;
+using NNViewModel;
+using RalleLor.DataModel;
+
+namespace RalleLor.WorkDetail.WorkSheet
+{
+    /// <summary>
+    /// One part row of the job sheet, editing a copy of its work line. A change of quantity or
+    /// unit price recomputes the row's retail price and calls back so the sheet's totals follow.
+    /// </summary>
+    public class JobSheetItem : ViewModel
+    {
+        private readonly Action _updateTotalCost;
+        private WorkDetailDto _workDetail;
+
+        public JobSheetItem(Action updateTotalCost, WorkDetailDto workDetail = null)
+        {
+            _updateTotalCost = updateTotalCost;
+            Update(workDetail ?? new WorkDetailDto());
+        }
+
+        protected override bool PropertyHasChanged([CallerMemberName] string propertyName = "")
+        {
+            if (!base.PropertyHasChanged(propertyName)) return false;
+
+            switch (propertyName)
+            {
+                case nameof(Qty):
+                case nameof(UnitPrice):
+                    RetailPrice = Qty * UnitPrice;
+                    _updateTotalCost?.Invoke();
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The line becomes the row's baseline, so HasChanged is false until the next edit.
+        /// </summary>
+        public void Update(WorkDetailDto workDetail)
+        {
+            _workDetail = null;
+            PartNumber = workDetail.PartNumber;
+            Description = workDetail.Description;
+            SupplierInvoice = workDetail.SupplierInvoice;
+            Qty = workDetail.DQty;
+            UnitPrice = workDetail.UnitPrice;
+            _workDetail = workDetail;
+        }
+
+        public bool HasChanged()
+        {
+            if (_workDetail == null) return false;
+
+            return PartNumber != _workDetail.PartNumber ||
+                   Description != _workDetail.Description ||
+                   SupplierInvoice != _workDetail.SupplierInvoice ||
+                   Qty != _workDetail.DQty ||
+                   UnitPrice != _workDetail.UnitPrice;
+        }
+
+        /// <summary>
+        /// A row with neither part number nor description is a blank line.
+        /// </summary>
+        public bool IsEmpty()
+        {
+            return string.IsNullOrWhiteSpace(PartNumber) && string.IsNullOrWhiteSpace(Description);
+        }
+
+        /// <summary>
+        /// Writes the edits into the row's own line and returns it.
+        /// </summary>
+        public WorkDetailDto NewValue()
+        {
+            _workDetail.PartNumber = PartNumber ?? string.Empty;
+            _workDetail.Description = Description ?? string.Empty;
+            _workDetail.SupplierInvoice = SupplierInvoice ?? string.Empty;
+            _workDetail.DQty = Qty;
+            _workDetail.Qty = (int)Qty;
+            _workDetail.UnitPrice = UnitPrice;
+            _workDetail.Total = RetailPrice;
+            return _workDetail;
+        }
+
+        public string PartNumber { get => GetValue<string>(); set => SetValue(value); }
+        public string Description { get => GetValue<string>(); set => SetValue(value); }
+        public string SupplierInvoice { get => GetValue<string>(); set => SetValue(value); }
+        public double Qty { get => GetValue<double>(); set => SetValue(value); }
+        public double UnitPrice { get => GetValue<double>(); set => SetValue(value); }
+        public double RetailPrice { get => GetValue<double>(); private set => SetValue(value); }
+    }
+}
