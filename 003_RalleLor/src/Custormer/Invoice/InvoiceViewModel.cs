@@ -18,7 +18,7 @@ namespace RalleLor.Custormer.Invoice
     /// Edits one invoice through bindable copies of its fields. On Apply the values are written
     /// back into the same InvoiceDto it was opened with.
     /// </summary>
-    internal class InvoiceViewModel : ElementViewModel, IInvoiceItem
+    public class InvoiceViewModel : ElementViewModel, IInvoiceItem
     {
         /// <summary>
         /// Stays null while Update copies fields in, so OnIdle and PropertyHasChanged ignore that
