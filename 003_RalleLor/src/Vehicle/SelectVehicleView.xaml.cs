@@ -22,6 +22,9 @@ namespace RalleLor.Vehicle
 
         private void OnDataGridMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            // A double-click picks the row, as Select does.
+            var model = DataContext as NNViewModel.ElementViewModel;
+            if (model?.ApplyCommand.CanExecute(null) == true) model.ApplyCommand.Execute(null);
         }
     }
 }

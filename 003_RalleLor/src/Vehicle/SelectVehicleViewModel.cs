@@ -132,7 +132,7 @@ namespace RalleLor.Vehicle
 
         private void UpdateCustomer(VehicleItem vehicleItem)
         {
-            Customer = DataSource.Tables.Customers.GetItem(vehicleItem.CustomerRef);
+            Customer = DataSource.Tables.Customers.GetItem(vehicleItem?.CustomerRef);
             Name = Customer?.ToString() ?? "Customer Not Found";
             Address = Customer?.Address ?? "Address not found";
         }

@@ -102,18 +102,19 @@ namespace RalleLor.Custormer.Invoice
                     this.ShowTotalCost();
                     break;
 
-                // Each payment flag maps to one method. Update sets these flags while _invoice is
-                // null, so loading does not trigger this.
+                // Each payment flag maps to one method when it is set; the flags that the radio
+                // group clears choose nothing. Update sets these flags while _invoice is null, so
+                // loading does not trigger this.
                 case nameof(this.InvoicePaidByCash):
-                    this.PaymentMethod = PaymentMethodEnum.Cash;
+                    if (this.InvoicePaidByCash) this.PaymentMethod = PaymentMethodEnum.Cash;
                     break;
 
                 case nameof(this.InvoicePaidByCard):
-                    this.PaymentMethod = PaymentMethodEnum.Card;
+                    if (this.InvoicePaidByCard) this.PaymentMethod = PaymentMethodEnum.Card;
                     break;
 
                 case nameof(this.InvoicePaidByCheque):
-                    this.PaymentMethod = PaymentMethodEnum.Cheque;
+                    if (this.InvoicePaidByCheque) this.PaymentMethod = PaymentMethodEnum.Cheque;
                     break;
             }
 

@@ -22,6 +22,8 @@ namespace RalleLor.WorkDetail.InProgress
 
         private void OnDataGridMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            // A double-click opens the job sheet of the row.
+            (DataContext as WorkInProgressViewModel)?.OpenInvoiceCommand.Execute(((DataGrid)sender).SelectedItem);
         }
     }
 }

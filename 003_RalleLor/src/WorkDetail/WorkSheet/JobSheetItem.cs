@@ -2,12 +2,15 @@ using System;
 using System.Runtime.CompilerServices;
 using NNViewModel;
 using RalleLor.DataModel;
+using RalleLor.Products.Parts;
 
 namespace RalleLor.WorkDetail.WorkSheet
 {
     /// <summary>
-    /// One part row of the job sheet, editing a copy of its work line. A change of quantity or
-    /// unit price recomputes the row's retail price and calls back so the sheet's totals follow.
+    /// One part row of the job sheet, editing a copy of its work line. A part comes from stock
+    /// through StockCommand, or from a supplier by typing it with the supplier's invoice. A change
+    /// of quantity or unit price recomputes the row's retail price and calls back so the sheet's
+    /// totals follow.
     /// </summary>
     public class JobSheetItem : ViewModel
     {
@@ -18,6 +21,25 @@ namespace RalleLor.WorkDetail.WorkSheet
         {
             _updateTotalCost = updateTotalCost;
             Update(workDetail ?? new WorkDetailDto());
+            StockCommand = new Command(StockCommandExecute);
+        }
+
+        public Command StockCommand { get; }
+
+        /// <summary>
+        /// The picked stock part fills the row at its retail price, one of it unless a quantity
+        /// is already set.
+        /// </summary>
+        private async void StockCommandExecute()
+        {
+            var model = new SearchStockViewModel();
+            if (!await ShowDialogAsync(new SearchStockView(), model) || model.SelectedStockItem == null) return;
+
+            PartNumber = model.SelectedStockItem.PartNumber;
+            Description = model.SelectedStockItem.Description;
+            SupplierInvoice = string.Empty;
+            UnitPrice = model.SelectedStockItem.UnitRetailPrice;
+            if (Qty <= 0) Qty = 1;
         }
 
         protected override bool PropertyHasChanged([CallerMemberName] string propertyName = "")
