@@ -22,12 +22,13 @@ namespace NNViewModel
         }
 
         /// <summary>
-        /// Adding the same element twice does nothing, so a window whose code-behind already added
-        /// itself can still be shown with this model.
+        /// A model joins only its first element: a window whose code-behind already added itself
+        /// can still be shown with this model, and a control inside the window that shares the
+        /// model does not load it a second time.
         /// </summary>
         public void Add<T>(T element) where T : FrameworkElement
         {
-            if (ReferenceEquals(Element, element)) return;
+            if (Element != null) return;
             Element = element;
             element.Loaded += Loaded;
             if (element is Window window)

@@ -127,8 +127,8 @@ namespace RalleLor.Communication
 				{
 					MobileItems.Add(item);
 				}
-				// This must follow the list setup: setting MobileItem passes the phone to the MOT
-				// sender only.
+				// This must follow the list setup: setting MobileItem passes the phone to both
+				// senders.
 				MobileItem = MobileItems.FirstOrDefault();
 			}
 		}
@@ -145,6 +145,7 @@ namespace RalleLor.Communication
                     if (MobileItem != null)
                     {
 						MOTDataContext?.SendSMS.SelectMobile((IMobileNumber)MobileItem);
+						ServiceDataContext?.SendSMS.SelectMobile((IMobileNumber)MobileItem);
 					}
                     break;
 				case nameof(SelectFrom):

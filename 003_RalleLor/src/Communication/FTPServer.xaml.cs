@@ -1,4 +1,5 @@
 using System.Windows;
+using DorsaZa.FTPServer;
 
 namespace RalleLor.Communication
 {
@@ -10,6 +11,14 @@ namespace RalleLor.Communication
         public FTPServer()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// A tree's selection cannot be bound, so the chosen folder is handed to the model.
+        /// </summary>
+        private void OnSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            if (DataContext is FTPServerViewModel model) model.SelectedItem = e.NewValue as FTPRootTreeNode;
         }
     }
 }

@@ -119,7 +119,7 @@ namespace DorsaZa.FTPServer
 
             if (_fTPService.FTPDownLoadFile(imagePath, localPath))
             {
-                System.Diagnostics.Process.Start(localPath);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(localPath) { UseShellExecute = true });
             }
         }
         private void DeleteFileMessageBox(object param)

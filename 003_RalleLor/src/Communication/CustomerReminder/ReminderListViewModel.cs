@@ -40,7 +40,7 @@ namespace RalleLor.Communication.CustomerReminder
             _sendSMS = sendSMS;
             SetColumns();
 
-            SendCommand = new Command(SendCommandExecute);
+            SendCommand = new Command(SendCommandExecute, SendCommandCanExecute);
         }
         #endregion
 

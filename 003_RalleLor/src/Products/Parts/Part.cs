@@ -47,7 +47,7 @@ namespace RalleLor.Products.Parts
 
             var b = true;
 
-            if (_partNumber.ContainsKey(this.PartNumber))
+            if (_partNumber.ContainsKey(this.PartNumber ?? string.Empty))
                 b = !_partNumber[this.PartNumber].Any(x => x.SupplierName.ToUpper().Trim().Equals(SupplierName?.ToUpper().Trim()));
 
             return (base.IsDirty = 
@@ -100,7 +100,7 @@ namespace RalleLor.Products.Parts
             set => this.SetValue(value);
         }
 
-        public string SupplierName { get => this.SelectedSupplier.SupplierName; }
+        public string SupplierName { get => this.SelectedSupplier?.SupplierName; }
         public string GroupName
         { 
             get => this.GetValue<string >();

@@ -25,6 +25,9 @@ namespace RalleLor.Products.Parts
 
     private void OnDataGridMouseDoubleClick(object sender, MouseButtonEventArgs e)
     {
+      // A double-click picks the row, as Select does.
+      var model = DataContext as NNViewModel.ElementViewModel;
+      if (model?.ApplyCommand.CanExecute(null) == true) model.ApplyCommand.Execute(null);
     }
   }
 }

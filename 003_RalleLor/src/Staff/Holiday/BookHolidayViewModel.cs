@@ -84,6 +84,11 @@ namespace RalleLor.Staff.Holiday
                     RemainingHolidays = _profile.Holidays - BookedHolidays.Count - 1
                 });
             }
+            // This year's bookings of the profile follow, so the balance carries on from them.
+            foreach (var holiday in holidays.Where(h => h.StaffProfileRef == _profile.StaffProfileRef && h.StartDate.Year == DateTime.Now.Year).OrderBy(h => h.StartDate))
+            {
+                BookedHolidays.Insert(0, holiday);
+            }
         }
 
         #region AddCommand 
