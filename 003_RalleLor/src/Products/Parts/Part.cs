@@ -516,17 +516,17 @@ namespace RalleLor.Products.Parts
     public class SearchStockViewModel : ElementViewModel, IPart
     {
 
+        protected override void Loaded(object sender, RoutedEventArgs e)
+        {
+            // All search terms start empty, so the list opens with every stock item.
+            this.UpdateSearch();
+        }
+
         protected override void OnIdle(object sender, EventArgs e)
         {
             base.OnIdle(sender, e);
             // A chosen stock item can be taken, so Select is enabled while there is one.
             this.IsDirty = this.SelectedStockItem != null;
-        }
-
-        protected override void Loaded(object sender, RoutedEventArgs e)
-        {
-            // All search terms start empty, so the list opens with every stock item.
-            this.UpdateSearch();
         }
 
         protected override bool CloseCanExecute(object parameter) => true;
