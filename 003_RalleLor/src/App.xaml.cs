@@ -7,5 +7,11 @@ namespace RalleLor
     /// </summary>
     public partial class App : Application
     {
+        public App()
+        {
+            // Edit boxes update their source as the user types; let a number box keep the text as typed
+            // ("12.") instead of showing it back as the parsed value ("12"), so that a decimal point can be typed.
+            FrameworkCompatibilityPreferences.KeepTextBoxDisplaySynchronizedWithTextProperty = false;
+        }
     }
 }
