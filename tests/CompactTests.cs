@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using JaldeDor;
 using JaldeDor.LoginInfo;
+using JaldeDor.Views.Controls;
 using Xunit;
 
 namespace Tests
@@ -43,6 +44,30 @@ namespace Tests
             Assert.True(File.Exists(PathOf("garage.sdf")));
             Assert.True(selected.Database.ValidateDatabase());
             Assert.Equal("Garage2", (await DatabaseCollection.Instance.AddNew("Garage")).DataSource);
+        }
+
+        [Fact]
+        public async Task CreateOnAServerThatDoesNotAnswerSaysSoInTheLoginPanel()
+        {
+            var collection = DatabaseCollection.Initialise(PathOf("local.sdf"));
+            await collection.AddNew("Server");
+            await collection.UpdateDatebaseList();
+            var server = collection["Server1"];
+            (server.DatabaseType, server.IP, server.Port, server.UserName) = (DatabaseTypeEnum.MySQL, "127.0.0.1", "1", "nobody");
+            var panel = new LoginDetailCtrlModel();
+            panel.UpdateView(server);
+
+            panel.CreateCommand.Execute(null);
+            await StatusOf(panel);
+            Assert.Contains("Unable to connect", panel.Status);
+        }
+
+        /// <summary>
+        /// The panel's commands run on after Execute returns; their result is the Status they set.
+        /// </summary>
+        static async Task StatusOf(LoginDetailCtrlModel panel)
+        {
+            for (int i = 0; i < 500 && string.IsNullOrEmpty(panel.Status); i++) await Task.Delay(20);
         }
 
         [Fact]

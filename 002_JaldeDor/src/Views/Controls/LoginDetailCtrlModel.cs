@@ -1,4 +1,5 @@
 using NNViewModel;
+using System;
 
 namespace JaldeDor.Views.Controls
 {
@@ -21,18 +22,30 @@ namespace JaldeDor.Views.Controls
         }
 
         public Command ValidateCommand { get; }
-        private void ValidateCommandExecute()
+        /// <summary>
+        /// Stores the entry's edits first, as Create does, so that Apply afterwards still has them.
+        /// </summary>
+        private async void ValidateCommandExecute()
         {
+            if (Item.HasChanged) Item.ID = await DatabaseCollection.Instance.Apply(Item);
             Status = Item.ValidateDatabase() ? "The database can be opened" : "The database cannot be opened";
         }
 
         public Command CreateCommand { get; }
         /// <summary>
         /// Stores the entry's edits first, then connects, which creates a missing database file.
+        /// A server that can't be reached is told in Status.
         /// </summary>
         private async void CreateCommandExecute()
         {
-            Status = await Item.CreateDatabase() ? "The database is ready" : "The database cannot be opened";
+            try
+            {
+                Status = await Item.CreateDatabase() ? "The database is ready" : "The database cannot be opened";
+            }
+            catch (Exception ex)
+            {
+                Status = ex.Message;
+            }
         }
 
         public DatabaseItem Item
