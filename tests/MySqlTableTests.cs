@@ -1,3 +1,4 @@
+using System.Data.Common;
 using System.Linq;
 using System.Threading.Tasks;
 using JaldeDor.LoginInfo;
@@ -49,6 +50,18 @@ namespace Tests
             await keys.GetItems();
             await keys.SetItem(new AppKeyItem { DataSource = "Garage", AppName = "App", AppCode = "CODE", AppKey = "KEY" });
             Assert.Equal("KEY", (await keys.GetItem("Garage", "CODE", "App")).AppKey);
+        }
+
+        /// <summary>
+        /// The tables window (DatabaseCtrlModel, which needs WPF) leaves out a listed table whose
+        /// rows fail to read with a DbException: MariaDB lists performance_schema's tables to every user.
+        /// </summary>
+        [SkippableFact]
+        public void ListedTableOfAnotherDatabaseFailsToReadAsADbException()
+        {
+            var item = MariaDb.Connect();
+            Assert.Contains("global_status", item.Database.TableNames);
+            Assert.ThrowsAny<DbException>(() => item.Database.ExecuteSQL("SELECT * FROM global_status"));
         }
 
         [SkippableFact]

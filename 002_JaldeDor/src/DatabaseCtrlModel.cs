@@ -3,6 +3,7 @@ using JaldeDor.Views.Databases;
 using NNViewModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Data.Common;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -20,7 +21,9 @@ namespace JaldeDor
         }
 
         /// <summary>
-        /// Without a selected entry the list stays empty.
+        /// Without a selected entry the list stays empty. A table whose rows can't be read from the
+        /// entry's database is left out: a server also lists tables of other databases that every
+        /// user can see, such as those of MariaDB's performance_schema.
         /// </summary>
         public async Task UpdateCollection()
         {
@@ -28,7 +31,13 @@ namespace JaldeDor
             DatabaseTabs.Clear();
             foreach (string tableName in Database?.TableNames ?? Enumerable.Empty<string>())
             {
-                DatabaseTabs.Add(new TableEditorViewModel(Database, tableName));
+                try
+                {
+                    DatabaseTabs.Add(new TableEditorViewModel(Database, tableName));
+                }
+                catch (DbException)
+                {
+                }
             }
             SelectedTab = DatabaseTabs.FirstOrDefault();
         }
