@@ -59,7 +59,7 @@ namespace JaldeDor.Views.UserLogin
 
         private async void DatabaseCommandExecute()
         {
-            if (!(DatabaseList?.Count > 0))
+            if (!(DatabaseList?.Count > 0) || SelectedDatabase is null)
                 ShowDialog(new DatabaseCollectionView());
             else
                 ShowDialog(new AddUserLoginView(SelectedDatabase));
