@@ -125,10 +125,9 @@ namespace JaldeDor
         }
 
         /// <summary>
-        /// Async void, so callers cannot await it and exceptions are not observed. Each saved item
-        /// gets back the ID returned by storage.
+        /// Each saved item gets back the ID returned by storage.
         /// </summary>
-        public async void ApplyChanges()
+        public async Task ApplyChanges()
         {
             foreach (DatabaseItem databaseItem in _databaseDic.Values.Where(x => x.HasChanged == true))
             {

@@ -53,10 +53,13 @@ namespace JaldeDor.Views
             DatabaseCollection.Instance.UpdateDatebaseList(UpdateView, DatabaseTreeIndex);
         }
 
-        protected override void ApplyExecute(object parameter)
+        /// <summary>
+        /// The entries are stored before the window closes, so its caller reads them back.
+        /// </summary>
+        protected override async void ApplyExecute(object parameter)
         {
+            await DatabaseCollection.Instance.ApplyChanges();
             base.ApplyExecute(parameter);
-            DatabaseCollection.Instance.ApplyChanges();
         }
 
         protected override void OnIdle(object sender, EventArgs e)
