@@ -66,6 +66,7 @@ namespace RalleLor.Appointment
                 await model.Update(bookAppointmentDto);
                 if (ShowDialog(new AddAppointment(), model))
                 {
+                    await ShowAppointList();
                     NavigationMessenger.Send<BookAppointmentView>(new BookAppointmentView(), null);
                 }
             }
@@ -74,26 +75,12 @@ namespace RalleLor.Appointment
         #endregion Commands
 
         /// <summary>
-        /// True for a date in SelectedDateLess's month on or after that day. Also true for any date
-        /// in SelectedDatePlus's year whose month is not before SelectedDateLess's month.
+        /// True for a date from SelectedDateLess's day to the end of SelectedDatePlus's day, also
+        /// across a year end.
         /// </summary>
         private bool IsDateInCurrentMonth(DateTime dateTime)
         {
-            if ((dateTime.Year == SelectedDateLess.Year) &&
-                (dateTime.Month == SelectedDateLess.Month))
-            {
-                return dateTime.Ticks >= SelectedDateLess.Date.Ticks;
-            }
-
-            if (dateTime.Year == SelectedDatePlus.Year)
-            {
-                if (dateTime.Month >= SelectedDateLess.Month)
-                {
-                    return true;
-                }
-            }
-
-            return false;
+            return dateTime >= SelectedDateLess.Date && dateTime < SelectedDatePlus.Date.AddDays(1);
         }
 
 
