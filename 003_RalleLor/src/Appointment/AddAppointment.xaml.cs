@@ -235,12 +235,12 @@ namespace RalleLor.Appointment
         }
 
         /// <summary>
-        /// Only a change of vehicle causes a save here. Other unsaved edits are not written before
-        /// the worksheet opens.
+        /// A new booking, or a change of vehicle, is saved first, so the worksheet opens on the
+        /// stored booking. Other unsaved edits are not written before the worksheet opens.
         /// </summary>
         private async void WorksheetCommandExecute(object param)
         {
-            if (!_bookAppointmentDto.VehicleRef.Equals(VehicleItem.VehicleRef))
+            if (string.IsNullOrEmpty(_bookAppointmentDto.AppointmentRef) || !_bookAppointmentDto.VehicleRef.Equals(VehicleItem.VehicleRef))
             {
                 await CreateAppointment();
             }
