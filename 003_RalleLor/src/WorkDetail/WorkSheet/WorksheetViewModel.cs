@@ -53,7 +53,7 @@ namespace RalleLor.WorkDetail.WorkSheet
 
         /// <summary>
         /// Saving first means the invoice is built from stored lines. The sheet closes only when
-        /// the invoice dialog reports it paid.
+        /// the invoice dialog is applied as paid.
         /// </summary>
         private async void InvoiceCommandExecute()
         {
@@ -62,8 +62,7 @@ namespace RalleLor.WorkDetail.WorkSheet
                 await SaveWorkDetails();
             }
             InvoiceViewModel model = new InvoiceViewModel(GetInvoice());
-            await this.ShowDialogAsync(new InvoiceView(), model);
-            InvoicePaid = model.InvoicePaid;
+            InvoicePaid = await this.ShowDialogAsync(new InvoiceView(), model) && model.InvoicePaid;
             if (InvoicePaid)
             {
                 Close();
@@ -389,7 +388,8 @@ namespace RalleLor.WorkDetail.WorkSheet
             }
 
             // A positive charge upserts its line. Zero or less deletes the line, but only if it
-            // was stored before (ID > 0); an unsaved placeholder is left alone.
+            // was stored before (ID > 0), and sets its placeholder back to 0; an unsaved
+            // placeholder is left alone.
             if (Sundries > 0)
             {
                 _sundries.UnitPrice = Sundries;
@@ -400,6 +400,7 @@ namespace RalleLor.WorkDetail.WorkSheet
                 if (_sundries.ID > 0)
                 {
                     DataSource.Tables.WorkDetail.DeleteItem(_sundries);
+                    _sundries.UnitPrice = 0;
                 }
             }
 
@@ -413,6 +414,7 @@ namespace RalleLor.WorkDetail.WorkSheet
                 if (_labour.ID > 0)
                 {
                     DataSource.Tables.WorkDetail.DeleteItem(_labour);
+                    _labour.UnitPrice = 0;
                 }
             }
 
@@ -426,6 +428,7 @@ namespace RalleLor.WorkDetail.WorkSheet
                 if (_mOT.ID > 0)
                 {
                     DataSource.Tables.WorkDetail.DeleteItem(_mOT);
+                    _mOT.UnitPrice = 0;
                 }
             }
             foreach (JobSheetItem item in JobSheetCollection)
@@ -467,24 +470,24 @@ namespace RalleLor.WorkDetail.WorkSheet
                 WorkNumber = DataSource.Tables.WorkDetail.NewWorkNumber();
             }
             dto.WorkNumber = WorkNumber;
-            // The first line saved without a root work number becomes the root. Its number is
-            // copied to the appointment, which links the job to the booking.
+            // The first line saved without a root work number becomes the root.
             if (string.IsNullOrEmpty(_rootWorkDetail.WorkNumber))
             {
                 _rootWorkDetail = dto;
-                if (_bookAppointmentDto != null)
-                {
-                    _bookAppointmentDto.WorkNumber = _rootWorkDetail.WorkNumber;
-                    DataSource.Tables.BookAppointments.SetItem(_bookAppointmentDto);
-                }
-
+            }
+            // The sheet's number is copied to the appointment, which links the job to the booking.
+            if (_bookAppointmentDto != null && _bookAppointmentDto.WorkNumber != WorkNumber)
+            {
+                _bookAppointmentDto.WorkNumber = WorkNumber;
+                DataSource.Tables.BookAppointments.SetItem(_bookAppointmentDto);
             }
             return dto;
         }
 
 
         /// <summary>
-        /// Total covers only sundries and labour. TotalDue adds MOT and every row's retail price.
+        /// Total covers only sundries and labour. TotalDue adds MOT and the retail price of every
+        /// row that Save stores (not empty).
         /// Example: sundries 5, labour 40, MOT 54.85, parts 20 and 10 give Total 45 and TotalDue
         /// 129.85.
         /// </summary>
@@ -493,7 +496,7 @@ namespace RalleLor.WorkDetail.WorkSheet
             Total = Sundries + Labour;
 
             double sum = 0;
-            foreach (JobSheetItem item in JobSheetCollection)
+            foreach (JobSheetItem item in JobSheetCollection.Where(i => !i.IsEmpty()))
             {
                 sum += item.RetailPrice;
             }
