@@ -80,9 +80,11 @@ namespace RalleLor.Custormer.Invoice
             // else shows "Due".
             this.Paid = this.InvoicePaid && this.PaymentMethod != PaymentMethodEnum.None ? "Paid" : "Due";
 
-            // Apply is enabled only for a paid invoice whose chosen method differs from the stored
-            // one. Editing other fields alone never makes it dirty.
-            this.IsDirty = this.PaymentMethod != PaymentMethodEnum.None && this._invoice.PaymentMethod != this.PaymentMethod && this.InvoicePaid;
+            // Apply is enabled for an invoice not stored yet (no number), and for a paid invoice
+            // whose chosen method differs from the stored one. Editing other fields alone never
+            // makes it dirty.
+            this.IsDirty = string.IsNullOrEmpty(this._invoice.InvoiceNumber) ||
+                this.PaymentMethod != PaymentMethodEnum.None && this._invoice.PaymentMethod != this.PaymentMethod && this.InvoicePaid;
 
             base.OnIdle(sender, e);
         }
@@ -97,7 +99,7 @@ namespace RalleLor.Custormer.Invoice
 
             switch (propertyName)
             {
-                // Totals are recomputed only when VAT changes.
+                // Totals are worked out when the invoice is loaded, and again when VAT changes.
                 case nameof(VAT):
                     this.ShowTotalCost();
                     break;
@@ -251,6 +253,7 @@ namespace RalleLor.Custormer.Invoice
             this._invoice = invoice;
 
             this._bookAppointment = DataSource.Tables.BookAppointments.GetAppointment(this._invoice);
+            this.ShowTotalCost();
         }
 
         /// <summary>
