@@ -51,7 +51,8 @@ namespace RalleLor.Custormer
 
     protected override async void ApplyExecute(object parameter)
     {
-      // Nothing is stored unless all required fields are filled.
+      // Nothing is stored, and the window stays open unapplied, unless all required fields are
+      // filled.
       if (CheckCustomerDetails())
       {
         _customer.ID = await DataSource.Tables.Customers.SetItem(GetNewValue());
@@ -66,10 +67,8 @@ namespace RalleLor.Custormer
         // Copies the stored values back into the fields and reloads vehicles, so IsDirty clears on
         // the next idle.
         UpdateCustomer();
+        base.ApplyExecute ( parameter );
       }
-
-      // Runs whether or not validation passed.
-      base.ApplyExecute ( parameter );
     }
 
     public Command RemoveCustomerCommand { get; private set; }

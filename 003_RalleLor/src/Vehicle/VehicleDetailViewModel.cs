@@ -287,7 +287,7 @@ namespace RalleLor.Vehicle
 
         protected override async void ApplyExecute(object parameter)
         {
-            // Nothing is saved when validation fails, but base.ApplyExecute still runs.
+            // Nothing is saved when validation fails, and the window stays open unapplied.
             if (CheckVehicleDetails())
             {
                 _vehicleDto.ID = await DataSource.Tables.Vehicles.SetItem(NewVehicleDetails());
@@ -299,9 +299,8 @@ namespace RalleLor.Vehicle
                 }
 
                 UpdateVehicle();
+                base.ApplyExecute(parameter);
             }
-
-            base.ApplyExecute(parameter);
         }
 
         public VehicleDetailDto NewVehicleDetails()
@@ -453,6 +452,10 @@ namespace RalleLor.Vehicle
             // entry. Setting CarMakeItem then loads the model list through PropertyHasChanged.
             CarMakeList = new ObservableCollection<string>(DataSource.Tables.Vehicles.GetVehicleMake());
             CarMakeItem = CarMake;
+            // The lists are upper case, so a stored make or model may match no entry; the edit
+            // boxes show the stored text.
+            CarMakeText = CarMake;
+            CarModelText = CarModel;
         }
 
         private void UpdateCustomer()
