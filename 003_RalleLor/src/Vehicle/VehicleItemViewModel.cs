@@ -517,6 +517,8 @@ namespace RalleLor.Vehicle
             if (Invoice == null)
             {
                 var appointment = DataSource.Tables.BookAppointments.GetAppointment(WorkDetail);
+                // A job whose booking was removed has no sheet to open.
+                if (appointment == null) return;
 
                 if (await ShowDialogAsync(new WorksheetView(), new WorksheetViewModel(WorkDetail, appointment)))
                 {
