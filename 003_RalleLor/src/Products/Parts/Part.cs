@@ -113,20 +113,21 @@ namespace RalleLor.Products.Parts
         }
 
         /// <summary>
-        /// If the part number already exists under another supplier, the first existing entry
-        /// supplies the remaining fields and is overwritten in place. Otherwise a new item holds
-        /// only the part number. Either way the supplier and group come from this dialog, and stock
+        /// A new item for the part number. If the part number already exists under another
+        /// supplier, the first existing entry supplies its description, location and labour flag
+        /// and is itself left as it is. The supplier and group come from this dialog, and stock
         /// counts and prices start at zero.
         /// </summary>
         public StockItemDto GetStockItem(string partNumber)
         {
-            StockItemDto dto;
-            if (!this._partNumber.ContainsKey(partNumber))
+            StockItemDto dto = new StockItemDto { PartNumber = this.PartNumber };
+            if (this._partNumber.ContainsKey(partNumber))
             {
-                dto = new StockItemDto { PartNumber = this.PartNumber };
+                var stockItem = this._partNumber[partNumber].First();
+                dto.Description = stockItem.Description;
+                dto.Location = stockItem.Location;
+                dto.LabourItem = stockItem.LabourItem;
             }
-            else
-                dto = this._partNumber[partNumber].FirstOrDefault();  
 
             // -1 until PartsViewModel.AddCommandExecute replaces it with the ID returned by
             // SetItem.
@@ -215,6 +216,8 @@ namespace RalleLor.Products.Parts
                 // Stored immediately rather than on Apply. The row wraps the stored item, so it
                 // does not count as changed.
                 dto.ID = await DataSource.Tables.StockList.SetItem(dto);
+                // Listed only when it belongs to the supplier shown.
+                if (!DataSource.Tables.StockList.GetItems(this.SelectedSupplier.SupplierName).Contains(dto)) return;
                 var part = new PartViewModel (dto);
                 this.PartList.Add(part);
                 this.SelectedPart = part;
