@@ -20,10 +20,9 @@ namespace RalleLor.Staff.Holiday
         public override async void UpdateCalender(DateTime dateTime)
         {
             base.UpdateCalender(dateTime);
-            // The query starts from the Sunday of the first week in MonthWeeks, so leave on
-            // leading days from the previous month is fetched too.
-            var startTime = MonthWeeks.FirstOrDefault().Sunday.UkDate;
-            var holidays = await DataSource.Tables.BookedHolidays.GetItems(startTime.Date);
+            // Every booking is read, whatever its year, so leave on the grid's days from the
+            // month before or after shows too; days outside the grid are skipped below.
+            var holidays = await DataSource.Tables.BookedHolidays.GetItems();
             foreach(var holiday in holidays)
             {
                 for (DateTime timer = holiday.StartDate; timer <= holiday.EndDate; timer = timer.AddDays(1))
