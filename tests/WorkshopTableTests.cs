@@ -108,7 +108,8 @@ namespace Tests
             Assert.Equal(2, stock.GetGroupNames()["Brakes"].Count);
             Assert.Equal(25.5, (await new StockList(item.Database).GetItems()).Single(s => s.PartNumber == "BP1").UnitRetailPrice);
 
-            await inventory.SetItem(new InventoryStockItemDto { GroupName = "brakes", PartNumber = "bp1" });
+            // The part's group was edited after it went on the inventory list.
+            await inventory.SetItem(new InventoryStockItemDto { GroupName = "Pads", PartNumber = "BP1" });
             await inventory.SetItem(new InventoryStockItemDto { GroupName = "Filters", PartNumber = "F1" });
             inventory.DeleteItem(pads);
             Assert.Equal(new[] { "F1" }, (await inventory.GetItems()).Select(i => i.PartNumber));

@@ -22,12 +22,13 @@ namespace RalleLor.DataModel
         }
 
         /// <summary>
-        /// Finds the inventory row by group and part number, ignoring case. If none matches, null
-        /// is passed to the base delete.
+        /// Finds the inventory row by part number, as the inventory window matches its stock row,
+        /// so an edit of the part's group does not lose it. If none matches, null is passed to the
+        /// base delete.
         /// </summary>
         public void DeleteItem(StockItemDto stock)
         {
-            InventoryStockItemDto stockItemDto = Items.FirstOrDefault(s => s.GroupName.Equals(stock.GroupName, System.StringComparison.InvariantCultureIgnoreCase) && s.PartNumber.Equals(stock.PartNumber, System.StringComparison.InvariantCultureIgnoreCase));
+            InventoryStockItemDto stockItemDto = Items.FirstOrDefault(s => s.PartNumber.Equals(stock.PartNumber));
             base.DeleteItem(stockItemDto);
         }
     }
