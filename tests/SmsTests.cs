@@ -58,6 +58,12 @@ namespace Tests
             sms.Select("Ann", "Smith", "07700 900123");
             sms.SendMessage = "Your MOT is due";
 
+            // A message file read while it is still empty or half written is left for the phone's
+            // next round, and the phone goes on.
+            ftp.FTPUploadTextFile(string.Empty, mobile.MobileNumber + "/SendMessageEmpty.sms");
+            ftp.FTPUploadTextFile("{ \"ID\": ", mobile.MobileNumber + "/SendMessageHalf.sms");
+            await Task.Delay(500);
+
             Assert.True(await sms.SendSMS());
 
             // The reply is read as SendSMSViewModel reads it on idle.

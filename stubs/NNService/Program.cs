@@ -15,6 +15,7 @@ using DorsaZa.DataModel;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using Newtonsoft.Json;
 using SoapCore;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -152,9 +153,9 @@ class Phone : BackgroundService
                 {
                     Send(file);
                 }
-                catch (IOException)
+                catch (Exception e) when (e is IOException || e is JsonException)
                 {
-                    // Still being written: taken on the next round.
+                    // Still being written, or read half written: taken on the next round.
                 }
             }
             await Task.Delay(200, stoppingToken);
@@ -164,6 +165,8 @@ class Phone : BackgroundService
     void Send(string file)
     {
         var message = PhoneNumber.Create(File.ReadAllText(file));
+        // Read while still empty: taken on the next round.
+        if (message == null) return;
         var status = new SMSStatus { Message = $"Message sent to {message.Phonenumber}", MessageSent = true, MobileNumber = message.Phonenumber };
         // The reply is there before the message goes, so a sender that sees the message taken
         // finds the reply.
