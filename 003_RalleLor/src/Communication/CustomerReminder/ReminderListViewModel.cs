@@ -64,9 +64,12 @@ namespace RalleLor.Communication.CustomerReminder
                 foreach (var item in sendingList)
                 {
                     dlg.IncrementProgressBar($"{item.FirstName} {item.Surname}");
-                    // The name and mobile number must be set on the sender before each send.
+                    // The name, mobile number and this list's message must be set on the sender,
+                    // which both lists share, before each send.
                     _sendSMS.Select(item.FirstName, item.Surname, item.Mobile);
-                    await _sendSMS.SendSMS();
+                    _sendSMS.SendMessage = SendMessage;
+                    // A send that did not go (no valid number, no phone, no answer) is not recorded.
+                    if (!await _sendSMS.SendSMS()) continue;
                     // Each row is saved straight after its message, so rows already done stay
                     // recorded if a later send throws.
                     item.SentMesage = true;
@@ -135,9 +138,9 @@ namespace RalleLor.Communication.CustomerReminder
                     DataSource.Tables.Customers.Items.Where(x => x.CustomerRef == vehicle.CustomerRef).FirstOrDefault();
                 // A vehicle whose customer ref matches no customer is skipped.
                 if (customer == null) continue;
-                // Vehicle and customer each match by ID or by ref, and the first record found is
-                // used.
-                var reminder = DataSource.Tables.RemindersSent.Items.Where(x =>
+                // A record of this list's type whose vehicle and customer each match by ID or by
+                // ref; the first record found is used.
+                var reminder = DataSource.Tables.RemindersSent.Items.Where(x => x.RemainderType.Equals(_filterBy) &&
                     (x.VehicleID == vehicle.ID || x.VehicleRef.Equals(vehicle.VehicleRef)) &&
                     (x.CustomerID == vehicle.CustomerID || x.CustomerRef.Equals(vehicle.CustomerRef))).FirstOrDefault();
                 // The message is taken from this record only when none was found earlier.
@@ -149,8 +152,10 @@ namespace RalleLor.Communication.CustomerReminder
                     ? Convert.ToDateTime(vehicle.MOTdate)
                     : Convert.ToDateTime(vehicle.Servicedate));
 
+                // Read before the item is built, which stamps the record with today's date.
+                var sent = SMSSent(reminder?.DateSent);
                 var listItem = new ReminderListItem(dueDate, _filterBy, customer, vehicle,
-                    reminder ?? new ReminderSentDto()) {SentMesage = SMSSent(reminder?.DateSent)};
+                    reminder ?? new ReminderSentDto()) {SentMesage = sent};
                 ReminderList.Add(listItem);
             }
         }
