@@ -117,18 +117,19 @@ namespace RalleLor.Communication
                 // in PropertyHasChanged then do nothing.
                 if (!ftpService.Exits) return;
 
-				// Each list gets its own sender built on the one shared service.
-				MOTDataContext = new ReminderListViewModel(RemainderEnum.MOT, new SendSMSViewModel(ftpService));
+				// Both lists share one sender, so only one reads, and deletes, the phone's replies.
+				var sendSMS = new SendSMSViewModel(ftpService);
+				MOTDataContext = new ReminderListViewModel(RemainderEnum.MOT, sendSMS);
 				MOTDataContext.UpdateRemainderList(SelectFrom, SelectTo);
-				ServiceDataContext = new ReminderListViewModel(RemainderEnum.Service, new SendSMSViewModel(ftpService));
+				ServiceDataContext = new ReminderListViewModel(RemainderEnum.Service, sendSMS);
 				ServiceDataContext.UpdateRemainderList(SelectFrom, SelectTo);
 
 				foreach (var item in DataSource.Tables.Communications.Items)
 				{
 					MobileItems.Add(item);
 				}
-				// This must follow the list setup: setting MobileItem passes the phone to both
-				// senders.
+				// This must follow the list setup: setting MobileItem passes the phone to the
+				// sender that both lists share.
 				MobileItem = MobileItems.FirstOrDefault();
 			}
 		}
@@ -145,7 +146,6 @@ namespace RalleLor.Communication
                     if (MobileItem != null)
                     {
 						MOTDataContext?.SendSMS.SelectMobile((IMobileNumber)MobileItem);
-						ServiceDataContext?.SendSMS.SelectMobile((IMobileNumber)MobileItem);
 					}
                     break;
 				case nameof(SelectFrom):
