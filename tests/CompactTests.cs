@@ -57,17 +57,10 @@ namespace Tests
             var panel = new LoginDetailCtrlModel();
             panel.UpdateView(server);
 
+            // The command runs on after Execute returns; its result is the Status it sets.
             panel.CreateCommand.Execute(null);
-            await StatusOf(panel);
-            Assert.Contains("Unable to connect", panel.Status);
-        }
-
-        /// <summary>
-        /// The panel's commands run on after Execute returns; their result is the Status they set.
-        /// </summary>
-        static async Task StatusOf(LoginDetailCtrlModel panel)
-        {
             for (int i = 0; i < 500 && string.IsNullOrEmpty(panel.Status); i++) await Task.Delay(20);
+            Assert.Contains("Unable to connect", panel.Status);
         }
 
         [Fact]

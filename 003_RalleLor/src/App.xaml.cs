@@ -9,8 +9,9 @@ namespace RalleLor
     {
         public App()
         {
-            // Edit boxes update their source as the user types; let a number box keep the text as typed
-            // ("12.") instead of showing it back as the parsed value ("12"), so that a decimal point can be typed.
+            // Edit boxes update their source as the user types; a number box keeps the text as
+            // typed ("12.") instead of showing back the parsed value ("12"), so that a decimal
+            // point can be typed.
             FrameworkCompatibilityPreferences.KeepTextBoxDisplaySynchronizedWithTextProperty = false;
         }
     }
