@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using System.Windows;
 using JaldeDor;
@@ -30,21 +29,9 @@ namespace RalleLor
             NavigationMessenger.Register<UpdateMainViewNotification>(this, n => NavigationMessenger.Send(new BookAppointmentView()));
         }
 
-        /// <summary>
-        /// An entry used at start whose server can't be reached is not kept selected, and its
-        /// message shows in the login panel, so that its Databases button opens the database list.
-        /// </summary>
         protected override async void Loaded(object sender, RoutedEventArgs e)
         {
-            try
-            {
-                await UserLogin.UpdateView();
-            }
-            catch (Exception ex)
-            {
-                UserLogin.SelectedDatabase = null;
-                UserLogin.LoginStatus = ex.Message;
-            }
+            await UserLogin.UpdateView();
         }
 
         private async void ValidLogin(DatabaseItem databaseItem)

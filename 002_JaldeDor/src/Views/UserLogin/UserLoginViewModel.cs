@@ -85,6 +85,10 @@ namespace JaldeDor.Views.UserLogin
             ValidLogin?.Invoke(SelectedDatabase);
         }
 
+        /// <summary>
+        /// An entry whose server can't be reached is not kept selected, and its message shows in
+        /// the login panel, so that its Databases button opens the database list.
+        /// </summary>
         public async Task UpdateView()
         {
             using (MessageWindow.ShowMessageView("Update database list"))
@@ -93,7 +97,18 @@ namespace JaldeDor.Views.UserLogin
                 await DatabaseCollection.Instance.UpdateDatebaseList();
                 DatabaseList = new ObservableCollection<DatabaseItem>(DatabaseCollection.Instance.DatabaseItems);
                 if (DatabaseList.Count > 0)
-                    SelectedDatabase = DatabaseList.FirstOrDefault(x => x.IsSelected);
+                {
+                    try
+                    {
+                        LoginStatus = null;
+                        SelectedDatabase = DatabaseList.FirstOrDefault(x => x.IsSelected);
+                    }
+                    catch (Exception ex)
+                    {
+                        SelectedDatabase = null;
+                        LoginStatus = ex.Message;
+                    }
+                }
             }
         }
 
