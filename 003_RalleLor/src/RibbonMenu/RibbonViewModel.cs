@@ -91,11 +91,19 @@ namespace RalleLor.RibbonMenu
 			await ShowDialogAsync(dialog);
 
 			// A database is announced only when the dialog's DataContext is the collection model,
-			// an item is selected (the first one if several are), and Connect returns true.
+			// an item is selected (the first one if several are), and Connect returns true. An item
+			// that can't be reached is announced to nobody; its message is shown.
 			if (dialog.DataContext is DatabaseCollectionViewModel model)
 			{
 				DatabaseItem item = model.DatabaseTreeList.FirstOrDefault(d => d.IsSelected);
-				if (item != null && item.Connect()) NavigationMessenger.Send(new DatabaseSelectionChangedNotification(item));
+				try
+				{
+					if (item != null && item.Connect()) NavigationMessenger.Send(new DatabaseSelectionChangedNotification(item));
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(ex.Message, "Database List", MessageBoxButton.OK, MessageBoxImage.Error);
+				}
 			}
 		}
 
