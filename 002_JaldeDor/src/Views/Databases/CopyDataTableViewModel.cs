@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
+using System.Windows;
 
 namespace JaldeDor.Views.Databases
 {
@@ -25,9 +26,23 @@ namespace JaldeDor.Views.Databases
             IsDirty = TargetDatabase != null && Tables?.Any(t => t.IsSelected) == true;
         }
 
+        /// <summary>
+        /// A target that can't be reached gets nothing: its message is shown and the window stays
+        /// open.
+        /// </summary>
         protected override void ApplyExecute(object parameter)
         {
-            if (TargetDatabase.Connect())
+            bool connected;
+            try
+            {
+                connected = TargetDatabase.Connect();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Copy Tables", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            if (connected)
             {
                 foreach (var table in Tables.Where(t => t.IsSelected))
                 {
