@@ -9,7 +9,7 @@ namespace Tests
 {
     /// <summary>
     /// Rules of the workshop windows that hold without WPF: job sheet rows, part prices and the
-    /// due dates of reminders.
+    /// due dates and stored records of reminders.
     /// </summary>
     public class WorkshopRuleTests
     {
@@ -59,6 +59,19 @@ namespace Tests
             Assert.Equal(new DateTime(year + 1, 2, 3), ReminderListItem.CalculateDate(new DateTime(year, 11, 1), new DateTime(year + 1, 1, 31), new DateTime(year - 1, 2, 3)));
             // Otherwise this year.
             Assert.Equal(new DateTime(year, 3, 3), ReminderListItem.CalculateDate(new DateTime(year, 5, 1), new DateTime(year, 6, 1), new DateTime(year - 1, 3, 3)));
+        }
+
+        [Fact]
+        public void ReminderRowLeavesTheStoredDateAndMessage()
+        {
+            // The list is built again on each change of dates from the same stored records: a row
+            // must not mark last year's reminder as sent this year, nor lose its message.
+            var lastYear = DateTime.Now.AddYears(-1).ToShortDateString();
+            var stored = new ReminderSentDto { DateSent = lastYear, MessageSent = "Last year's MOT" };
+            var customer = new CustomerDetailDto { ID = 4, CustomerRef = "C4" };
+            var vehicle = new VehicleDetailDto { ID = 7, VehicleRef = "V7", CustomerRef = "C4" };
+            new ReminderListItem(DateTime.Now.AddDays(10), RemainderEnum.MOT, customer, vehicle, stored);
+            Assert.Equal((lastYear, "Last year's MOT"), (stored.DateSent, stored.MessageSent));
         }
     }
 }

@@ -16,8 +16,8 @@ namespace RalleLor.Communication.CustomerReminder
         #region Constructors
 
         /// <summary>
-        /// Stamps the passed record in place with this type, customer, vehicle and today's date,
-        /// and empties its message.
+        /// Stamps the passed record in place with this type, customer and vehicle. Its date and
+        /// message are left as stored; the send stamps them when the message goes.
         /// </summary>
         public ReminderListItem(DateTime dueDateTime, RemainderEnum filterBy, CustomerDetailDto customer, VehicleDetailDto vehicle,
             ReminderSentDto reminderSentDto)
@@ -32,8 +32,6 @@ namespace RalleLor.Communication.CustomerReminder
             ReminderSentDto.CustomerRef = _customer.CustomerRef;
             ReminderSentDto.VehicleID = Vehicle.ID;
             ReminderSentDto.VehicleRef = Vehicle.VehicleRef;
-            ReminderSentDto.DateSent = DateTime.Now.ToShortDateString();
-            ReminderSentDto.MessageSent = string.Empty;
         }
 
         #endregion

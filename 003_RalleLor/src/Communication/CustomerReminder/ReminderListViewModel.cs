@@ -70,9 +70,10 @@ namespace RalleLor.Communication.CustomerReminder
                     _sendSMS.SendMessage = SendMessage;
                     // A send that did not go (no valid number, no phone, no answer) is not recorded.
                     if (!await _sendSMS.SendSMS()) continue;
-                    // Each row is saved straight after its message, so rows already done stay
-                    // recorded if a later send throws.
+                    // Each row is saved straight after its message, with today's date, so rows
+                    // already done stay recorded if a later send throws.
                     item.SentMesage = true;
+                    item.ReminderSentDto.DateSent = DateTime.Now.ToShortDateString();
                     item.ReminderSentDto.MessageSent = _sendSMS.SendMessage;
                     await DataSource.Tables.RemindersSent.SetItem(item.ReminderSentDto);
                 }
@@ -152,10 +153,8 @@ namespace RalleLor.Communication.CustomerReminder
                     ? Convert.ToDateTime(vehicle.MOTdate)
                     : Convert.ToDateTime(vehicle.Servicedate));
 
-                // Read before the item is built, which stamps the record with today's date.
-                var sent = SMSSent(reminder?.DateSent);
                 var listItem = new ReminderListItem(dueDate, _filterBy, customer, vehicle,
-                    reminder ?? new ReminderSentDto()) {SentMesage = sent};
+                    reminder ?? new ReminderSentDto()) {SentMesage = SMSSent(reminder?.DateSent)};
                 ReminderList.Add(listItem);
             }
         }
