@@ -80,7 +80,18 @@ namespace Tests
             Assert.True(await table.AddNew(new UserLoginModel { Username = "anna", Password = "pw", AccessLevel = AccesLevelEnum.Work }));
 
             var user = (await new UserLoginTable(collection.DefaultDatabaseItem.Database).GetItems()).Single();
-            Assert.Equal(("anna", "pw", AccesLevelEnum.Work), (user.Username, user.Password, user.AccessLevel));
+            Assert.Equal(("anna", AccesLevelEnum.Work), (user.Username, user.AccessLevel));
+            // The password is kept as a hash that the login checks against.
+            Assert.NotEqual("pw", user.Password);
+            Assert.True(UserLoginTable.IsPassword(user.Password, "pw"));
+            Assert.False(UserLoginTable.IsPassword(user.Password, "pw2"));
+        }
+
+        [Fact]
+        public void ALocalDatabaseThatCanNotBeReadSaysWhy()
+        {
+            File.WriteAllText(PathOf("local.sdf"), "not a database");
+            Assert.ThrowsAny<Exception>(() => DatabaseCollection.Initialise(PathOf("local.sdf")));
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace Tests
             Assert.Equal(user.ID, await table.SetItem(user));
 
             var stored = (await new UserLoginTable(item.Database).GetItems()).Single();
-            Assert.Equal(("mike", "changed", AccesLevelEnum.Shop), (stored.Username, stored.Password, stored.AccessLevel));
+            Assert.Equal(("mike", true, AccesLevelEnum.Shop), (stored.Username, UserLoginTable.IsPassword(stored.Password, "changed"), stored.AccessLevel));
 
             table.DeleteItem(stored);
             Assert.Empty(await table.GetItems());

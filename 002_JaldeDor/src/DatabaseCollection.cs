@@ -30,9 +30,8 @@ namespace JaldeDor
             _password = string.IsNullOrEmpty(password) ? DefaultPaths.ApplicationName + "786" : password;
             dataSource = string.IsNullOrEmpty(dataSource) ? DefaultPaths.LocationFor.DefaultDatabase : dataSource;
 
-            // A failure to open the default database is swallowed, which leaves DatabaseList null.
-            // Later calls that use it will then throw.
-            try{ ConnectToDefaultDatabase(dataSource, _password); } catch { }
+            // A failure to open the default database goes to the caller with its cause.
+            ConnectToDefaultDatabase(dataSource, _password);
 
         }
 
@@ -162,9 +161,8 @@ namespace JaldeDor
         public async void UpdateDatebaseList(Action<DatabaseItem> UpdateView, string filename)
         {
             await UpdateDatebaseList();
-            // Matches by substring, so "New Database1" also finds "New Database10". When nothing
-            // matches, UpdateView is still called with null.
-            var item = DatabaseItems.FirstOrDefault(x => x.DataSource.Contains(filename));
+            // Matches the whole name. When nothing matches, UpdateView is still called with null.
+            var item = DatabaseItems.FirstOrDefault(x => x.DataSource == filename);
             if (DatabaseItems.Count() > 0) { UpdateView(item); }
         }
 

@@ -2,6 +2,7 @@ using JaldeDor.Views.UserLogin;
 using JaldeDor.SQLDatabase;
 using System;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Threading.Tasks;
 using System.Windows;
 
@@ -23,6 +24,36 @@ namespace JaldeDor.LoginInfo
 
             return Items.Any(i => i.ID == model.ID);
 
+        }
+
+        /// <summary>
+        /// A password is stored as a salted PBKDF2 hash, "PBKDF2$salt$hash"; one stored already
+        /// hashed stays as it is.
+        /// </summary>
+        public override async Task<int> SetItem(UserLoginModel value)
+        {
+            if (value.Password.Split('$') is not ["PBKDF2", _, _])
+            {
+                byte[] salt = RandomNumberGenerator.GetBytes(16);
+                value.Password = $"PBKDF2${Convert.ToBase64String(salt)}${Convert.ToBase64String(Hash(value.Password, salt))}";
+            }
+            return await base.SetItem(value);
+        }
+
+        /// <summary>
+        /// Whether password is the one stored. A row stored before passwords were hashed holds it
+        /// as typed.
+        /// </summary>
+        public static bool IsPassword(string stored, string password)
+        {
+            if (stored.Split('$') is not ["PBKDF2", string salt, string hash])
+                return stored.Equals(password);
+            return CryptographicOperations.FixedTimeEquals(Hash(password, Convert.FromBase64String(salt)), Convert.FromBase64String(hash));
+        }
+
+        static byte[] Hash(string password, byte[] salt)
+        {
+            return Rfc2898DeriveBytes.Pbkdf2(password, salt, 100000, HashAlgorithmName.SHA256, 32);
         }
 
     }

@@ -23,13 +23,12 @@ namespace JaldeDor.Views
         public Command AddCommand { get; set; }
 
         /// <summary>
-        /// The name actually stored gets a counter added, so the reselect finds it by matching "New
-        /// Database" as a substring.
+        /// The name actually stored gets a counter added, so the reselect finds it by the name
+        /// AddNew gives back.
         /// </summary>
         private async void AddCommandExecute(object parameter)
         {
-            string filename = "New Database";
-            await DatabaseCollection.Instance.AddNew(filename);
+            string filename = (await DatabaseCollection.Instance.AddNew("New Database")).DataSource;
             // This call is not awaited, so the view updates after this method has already
             // returned.
             DatabaseCollection.Instance.UpdateDatebaseList(UpdateView, filename);

@@ -39,6 +39,8 @@ namespace JaldeDor.Views.UserLogin
             switch (propertyName)
             {
             case nameof(SelectedDatabase):
+                // No user of the entry chosen before can log in to this one.
+                UserList = null;
                 if (SelectedDatabase?.Connect() ?? false)
                 {
                     LoginTable = new UserLoginTable(SelectedDatabase.Database);
@@ -76,38 +78,56 @@ namespace JaldeDor.Views.UserLogin
         {
             if(string.IsNullOrEmpty(UserName) || string.IsNullOrEmpty(Password))
                 return false;
-            return UserList?.Any(x => x.Username.Equals(UserName) && x.Password.Equals(Password)) ?? false;
+            return LoginUser() != null;
         }
 
         void LoginCommandExecute()
         {
-            SelectedDatabase.SelectedUser = UserList.FirstOrDefault(x => x.Username.Equals(UserName) && x.Password.Equals(Password));
+            SelectedDatabase.SelectedUser = LoginUser();
             ValidLogin?.Invoke(SelectedDatabase);
         }
 
         /// <summary>
+        /// A stored password is slow to check on purpose, so the user that the typed name and
+        /// password match is looked for again only when they, or the user list, change.
+        /// </summary>
+        UserLoginModel LoginUser()
+        {
+            if (!(UserList, UserName, Password).Equals(_loginKey))
+            {
+                _loginKey = (UserList, UserName, Password);
+                _loginUser = UserList?.FirstOrDefault(x => x.Username.Equals(UserName) && UserLoginTable.IsPassword(x.Password, Password));
+            }
+            return _loginUser;
+        }
+
+        (IEnumerable<UserLoginModel>, string, string) _loginKey;
+        UserLoginModel _loginUser;
+
+        /// <summary>
         /// An entry whose server can't be reached is not kept selected, and its message shows in
-        /// the login panel, so that its Databases button opens the database list.
+        /// the login panel, so that its Databases button opens the database list. So does the
+        /// message of a local database that can't be read.
         /// </summary>
         public async Task UpdateView()
         {
             using (MessageWindow.ShowMessageView("Update database list"))
             {
-                DatabaseCollection.Initialise();
-                await DatabaseCollection.Instance.UpdateDatebaseList();
-                DatabaseList = new ObservableCollection<DatabaseItem>(DatabaseCollection.Instance.DatabaseItems);
-                if (DatabaseList.Count > 0)
+                try
                 {
-                    try
+                    DatabaseCollection.Initialise();
+                    await DatabaseCollection.Instance.UpdateDatebaseList();
+                    DatabaseList = new ObservableCollection<DatabaseItem>(DatabaseCollection.Instance.DatabaseItems);
+                    if (DatabaseList.Count > 0)
                     {
                         LoginStatus = null;
                         SelectedDatabase = DatabaseList.FirstOrDefault(x => x.IsSelected);
                     }
-                    catch (Exception ex)
-                    {
-                        SelectedDatabase = null;
-                        LoginStatus = ex.Message;
-                    }
+                }
+                catch (Exception ex)
+                {
+                    SelectedDatabase = null;
+                    LoginStatus = ex.Message;
                 }
             }
         }
