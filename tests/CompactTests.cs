@@ -95,6 +95,19 @@ namespace Tests
         }
 
         [Fact]
+        public async Task RowsWhoseKeyIsTheLastColumnAreStoredAndUpdated()
+        {
+            var database = DatabaseCollection.Initialise(PathOf("local.sdf")).DefaultDatabaseItem.Database;
+            var table = new RowTable<KeyLastRow>("KeyLastRows", database);
+            await table.GetItems();
+            var row = new KeyLastRow { Name = "first" };
+            await table.SetItem(row);
+            row.Name = "second";
+            await table.SetItem(row);
+            Assert.Equal("second", (await new RowTable<KeyLastRow>("KeyLastRows", database).GetItems()).Single().Name);
+        }
+
+        [Fact]
         public async Task ApplicationKeyRowIsStoredPerEntryAndCode()
         {
             var collection = DatabaseCollection.Initialise(PathOf("local.sdf"));

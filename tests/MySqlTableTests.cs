@@ -1,7 +1,11 @@
+using System;
+using System.ComponentModel;
 using System.Data.Common;
 using System.Linq;
 using System.Threading.Tasks;
+using JaldeDor;
 using JaldeDor.LoginInfo;
+using JaldeDor.SQLDatabase;
 using Xunit;
 
 namespace Tests
@@ -53,15 +57,57 @@ namespace Tests
         }
 
         /// <summary>
-        /// The tables window (DatabaseCtrlModel, which needs WPF) leaves out a listed table whose
-        /// rows fail to read with a DbException: MariaDB lists performance_schema's tables to every user.
+        /// MariaDB shows performance_schema's tables to every user; the tables window lists the entry's own.
         /// </summary>
         [SkippableFact]
-        public void ListedTableOfAnotherDatabaseFailsToReadAsADbException()
+        public void TablesOfOtherDatabasesAreNotListed()
         {
             var item = MariaDb.Connect();
-            Assert.Contains("global_status", item.Database.TableNames);
-            Assert.ThrowsAny<DbException>(() => item.Database.ExecuteSQL("SELECT * FROM global_status"));
+            MariaDb.Drop(item, "UserLoginTable");
+            new UserLoginTable(item.Database);
+            Assert.Contains("UserLoginTable", item.Database.TableNames);
+            Assert.DoesNotContain("global_status", item.Database.TableNames);
+        }
+
+        [SkippableFact]
+        public async Task RowsWhoseKeyIsTheLastColumnAreStoredUpdatedAndCopied()
+        {
+            var item = MariaDb.Connect();
+            MariaDb.Drop(item, "TokenRows");
+            var table = new RowTable<TokenRow>("TokenRows", item.Database);
+            await table.GetItems();
+
+            var row = new TokenRow { Token = Guid.NewGuid(), Name = "first" };
+            await table.SetItem(row);
+            row.Name = "second";
+            Assert.Equal(row.ID, await table.SetItem(row));
+            var stored = (await new RowTable<TokenRow>("TokenRows", item.Database).GetItems()).Single();
+            Assert.Equal((row.Token, "second"), (stored.Token, stored.Name));
+            Assert.Null(table.GetItems(row.ID + 1));
+
+            // As Copy tables does: the rows of a read table go in through InsertSql.
+            var copy = item.Database.ExecuteSQL("SELECT * FROM TokenRows");
+            copy.TableName = "TokenRows";
+            item.Database.ExecuteSQL(((JaldeDor.SQLDatabase.JaldeDor)item.Database).InsertSql(copy, "ID"), copy.Rows[0]);
+            Assert.Equal(2, (await table.GetItems()).Count(r => r.Token == row.Token));
+        }
+
+        [SkippableFact]
+        public async Task AFailedQueryLeavesTheTableFreeAndRowsAddedTogetherKeepTheirOwnIds()
+        {
+            var item = MariaDb.Connect();
+            MariaDb.Drop(item, "TokenRows");
+            var table = new RowTable<TokenRow>("TokenRows", item.Database);
+            await table.GetItems();
+
+            await Assert.ThrowsAnyAsync<DbException>(() => table.GetItems("NoSuchColumn", 1));
+            Assert.Empty(await table.GetItems().WaitAsync(TimeSpan.FromSeconds(10)));
+
+            // As many threads as rows, so that the rows are stored at the same time.
+            System.Threading.ThreadPool.SetMinThreads(16, 16);
+            var rows = Enumerable.Range(0, 12).Select(i => new TokenRow { Name = "row" + i }).ToList();
+            await Task.WhenAll(rows.Select(r => table.SetItem(r)));
+            Assert.Equal(12, rows.Select(r => r.ID).Distinct().Count());
         }
 
         [SkippableFact]
@@ -78,5 +124,31 @@ namespace Tests
             // MAX(ID) + 1 is 2, which is taken, so the next free number is used.
             Assert.Equal("P000003", table.CreateNewRef("P", "ProfileRef"));
         }
+    }
+
+    /// <summary>
+    /// A model whose key is its last column.
+    /// </summary>
+    public class KeyLastRow : IDataRow
+    {
+        [DisplayName("Name")]
+        public string Name { get; set; } = string.Empty;
+
+        [DisplayName("ID")]
+        [Description("PRIMARY KEY")]
+        public int ID { get; set; } = -1;
+    }
+
+    public class TokenRow : KeyLastRow
+    {
+        [DisplayName("Token")]
+        public Guid Token { get; set; }
+    }
+
+    public class RowTable<T> : DatabaseModel<T> where T : class, IDataRow
+    {
+        public RowTable(string tableName, IJaldeDor database) : base(tableName, database) { }
+
+        public override Task<bool> AddNew(T item) => throw new NotSupportedException();
     }
 }

@@ -3,7 +3,6 @@ using JaldeDor.Views.Databases;
 using NNViewModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Data.Common;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -21,9 +20,7 @@ namespace JaldeDor
         }
 
         /// <summary>
-        /// Without a selected entry the list stays empty. A table whose rows can't be read from the
-        /// entry's database is left out: a server also lists tables of other databases that every
-        /// user can see, such as those of MariaDB's performance_schema.
+        /// Without a selected entry the list stays empty.
         /// </summary>
         public async Task UpdateCollection()
         {
@@ -31,13 +28,7 @@ namespace JaldeDor
             DatabaseTabs.Clear();
             foreach (string tableName in Database?.TableNames ?? Enumerable.Empty<string>())
             {
-                try
-                {
-                    DatabaseTabs.Add(new TableEditorViewModel(Database, tableName));
-                }
-                catch (DbException)
-                {
-                }
+                DatabaseTabs.Add(new TableEditorViewModel(Database, tableName));
             }
             SelectedTab = DatabaseTabs.FirstOrDefault();
         }

@@ -1,7 +1,7 @@
 // Stand-in for SQL Server Compact (System.Data.SqlServerCe), which has no build for .NET 10.
 // It offers only the members that JaldeDor's CompactDB calls and hands the real work to SQLite
 // (Microsoft.Data.Sqlite): a database is one SQLite file. CompactDB's SQL is taken as written
-// (bracketed names, "int IDENTITY(1,1) PRIMARY KEY", "[nvarchar](MAX)", INFORMATION_SCHEMA.TABLES)
+// (bracketed names, "int IDENTITY(1,1) PRIMARY KEY", "[ntext]", INFORMATION_SCHEMA.TABLES)
 // and column values come back typed as SQL Compact gives them (datetime as DateTime, bit as bool,
 // int as Int32, image as byte[]). A password in the connection string is not used: the file is
 // not encrypted.
@@ -164,8 +164,7 @@ namespace System.Data.SqlServerCe
             {
                 return "SELECT name AS TABLE_NAME FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%'";
             }
-            sql = Regex.Replace(sql, @"\bint\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)\s+PRIMARY\s+KEY", "INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
-            return Regex.Replace(sql, @"\(\s*MAX\s*\)", string.Empty, RegexOptions.IgnoreCase);
+            return Regex.Replace(sql, @"\bint\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)\s+PRIMARY\s+KEY", "INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
         }
 
         static object ToSqlite(object value)

@@ -194,7 +194,8 @@ namespace JaldeDor.SQLDatabase
                         try
                         {
                             con.Open();
-                            this.CreateSqlCeParameter(cmd.Parameters,SQL, value);
+                            // OleDb binds by position: the ID of an UPDATE's WHERE goes last.
+                            cmd.Parameters.AddRange(this.CreateSqlCeParameter(SQL, value));
                             cmd.ExecuteNonQuery();
                         }
                         finally
@@ -233,7 +234,7 @@ namespace JaldeDor.SQLDatabase
             {
                 newLine = " [" + item.Name + "] = @" + item.Name;
 
-                if (item != infos.Last())
+                if (item != infos.Last(x => !primaryKey.Contains(x.Name)))
                 {
                     newLine = newLine + ", " + Environment.NewLine;
                 }
@@ -293,7 +294,7 @@ namespace JaldeDor.SQLDatabase
 
                 newLine = item.Name ?? "";
 
-                if (item != infos.Last())
+                if (item != infos.Last(x => x.Name != primaryKey))
                 {
                     newLine += ", ";
                 }
@@ -383,8 +384,8 @@ namespace JaldeDor.SQLDatabase
 
 
                 case "Byte": return "BYTE";
-                case "UInt16": return "[smallint] UNSIGNED";
-                case "UInt32": return "[int] UNSIGNED";
+                case "UInt16": return "INTEGER";
+                case "UInt32": return "[bigint]";
                 case "UInt64": return "[bigint]";
 
                 case "Single": return "REAL";
@@ -401,7 +402,7 @@ namespace JaldeDor.SQLDatabase
                 case "Image":
                 case "Byte[]": return "[image]";
                 default:
-                    return $"[nvarchar](MAX)";
+                    return "MEMO";
             }
         }
 

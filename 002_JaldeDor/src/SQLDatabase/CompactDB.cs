@@ -179,9 +179,8 @@ namespace JaldeDor.SQLDatabase
             foreach (var item in props)
             {
                 s = $" {item.Name} = @{item.Name}";
-                // The separator is chosen by position in the full list, so when the key is the
-                // last property the final SET entry can keep a trailing comma.
-                if (item != props.Last())
+                // Every SET entry but the last one that is not a key takes a separator.
+                if (item != props.Last(x => !primaryKey.Contains(x.Name)))
                 {
                     s += $", {Environment.NewLine}";
                 }
@@ -228,9 +227,8 @@ namespace JaldeDor.SQLDatabase
                     continue;
 
                 s = item.Name ?? "";
-                // Same position rule as in UPDATESql: if the key is the last property, the
-                // previous column keeps a trailing comma.
-                if (item != props.Last())
+                // Same rule as in UPDATESql: the last column but the key takes no separator.
+                if (item != props.Last(x => x.Name != primaryKey))
                 {
                     s += $", {Environment.NewLine}";
                 }
@@ -325,7 +323,8 @@ namespace JaldeDor.SQLDatabase
         }
         /// <summary>
         /// Switches on Type.Name, so a Nullable&lt;int&gt; shows up as "Nullable`1" and falls
-        /// through to nvarchar(MAX). Enums are stored as int.
+        /// through to ntext. Enums are stored as int. The engine has no unsigned types, so an
+        /// unsigned one takes a signed type wide enough for it (its tinyint is 0 to 255).
         /// </summary>
         protected override string GetSQLTypeAsString(Type dataType)
         {
@@ -342,9 +341,9 @@ namespace JaldeDor.SQLDatabase
                 case "Int16": return "[smallint]";
                 case "Int32": return "[int]";
                 case "Int64": return "[bigint]";
-                case "Byte": return "[tinyint] UNSIGNED";
-                case "UInt16": return "[smallint] UNSIGNED";
-                case "UInt32": return "[int] UNSIGNED";
+                case "Byte": return "[tinyint]";
+                case "UInt16": return "[int]";
+                case "UInt32": return "[bigint]";
                 case "UInt64": return "[bigint]";
                 case "Single": return "[float]";
                 case "Double": return "[float]";
@@ -355,7 +354,7 @@ namespace JaldeDor.SQLDatabase
                 case "String": return "[nvarchar](1000)";
                 case "Image": return "[image]";
                 case "Byte[]": return "[image]";
-                default: return "[nvarchar](MAX)";
+                default: return "[ntext]";
             }
         }
 
@@ -370,7 +369,7 @@ namespace JaldeDor.SQLDatabase
                 // "@IdRef".
                 if (SQL.ToUpper().Contains("@" + item.Name.ToUpper()))
                 {
-                    param.Add(new SqlCeParameter("@" + item.Name, item.GetValue(value, null)));
+                    param.Add(new SqlCeParameter("@" + item.Name, item.GetValue(value, null) ?? DBNull.Value));
                 }
             }
             return param.ToArray();

@@ -10,6 +10,10 @@ namespace JaldeDor.SQLDatabase
     public abstract class DatabaseModel<TType> : IDatabaseModel<TType>, IRefreshDatabase where TType : class, IDataRow
     {
         private IJaldeDor _database;
+        /// <summary>
+        /// One SetItem at a time for a model type, so a new row's MAX(ID) is its own.
+        /// </summary>
+        private static readonly object _setItemLock = new object();
 
 
         public abstract Task<bool> AddNew(TType item);
@@ -70,7 +74,7 @@ namespace JaldeDor.SQLDatabase
             // Deletes in the database first, then removes the item from the in-memory cache if it
             // is there.
             _database.DeleteRow(TableName, value.ID);
-            var i = Items.FirstOrDefault(x => x.ID == value.ID);
+            var i = Items?.FirstOrDefault(x => x.ID == value.ID);
             if (i != null)
             {
                 Items.Remove(i);
@@ -141,11 +145,12 @@ namespace JaldeDor.SQLDatabase
             return await Task.Factory.StartNew(() =>
             {
                 IsBusy = true;
-                var data = ConvertToType(_database.ExecuteSQL($"SELECT * FROM {TableName}" +
+                try
+                {
+                    return ConvertToType(_database.ExecuteSQL($"SELECT * FROM {TableName}" +
                                                         $"         WHERE {condition}").Rows.Cast<DataRow>());
-
-                IsBusy = false;
-                return data;
+                }
+                finally { IsBusy = false; }
             });
         }
         protected async Task DELETE(string condition)
@@ -181,15 +186,17 @@ namespace JaldeDor.SQLDatabase
             {
 
                 IsBusy = true;
-                // Items stays null while loading, which is why SetItem uses "?.".
-                Items = null;
-                if(!_database.TableExits(TableName))
+                try
                 {
-                    CreateTable();
+                    // Items stays null while loading, which is why SetItem uses "?.".
+                    Items = null;
+                    if(!_database.TableExits(TableName))
+                    {
+                        CreateTable();
+                    }
+                    Items = ConvertToType(await GetRows());
                 }
-                Items = ConvertToType(await GetRows());
-
-                IsBusy = false;
+                finally { IsBusy = false; }
                 return Items;
 
             });
@@ -207,7 +214,8 @@ namespace JaldeDor.SQLDatabase
 
         public TType GetItems(int ID)
         {
-            return ConvertToDataType(GetRow(ID));
+            DataRow row = GetRow(ID);
+            return row == null ? null : ConvertToDataType(row);
         }
         public virtual async Task<TType> GetItem(TType value)
         {
@@ -215,12 +223,12 @@ namespace JaldeDor.SQLDatabase
         }
         public virtual async Task<TType> GetItem(int id)
         {
-            // Polls until loading ends. If Items has never been loaded it is null and this throws.
+            // Polls until loading ends. If Items has never been loaded, it is loaded first.
             while (IsBusy)
             {
                 await Task.Delay(50);
             }
-            return Items.FirstOrDefault(i => i.ID.Equals(id));
+            return (Items ?? await GetItems()).FirstOrDefault(i => i.ID.Equals(id));
         }
         /// <summary>
         /// Inserts when no row has value.ID, otherwise updates. It returns the ID and keeps the
@@ -230,40 +238,43 @@ namespace JaldeDor.SQLDatabase
         {
             return await Task.Run<int>(() => 
             {
-                string SQL = "";
-                DataTable dataTable = _database.ExecuteSQL($"SELECT * FROM {TableName}" +
-                                       $"\r\n WHERE ID = {value.ID}");
-                if (dataTable.Rows.Count == 0)
+                lock (_setItemLock)
                 {
-                    SQL = _database.InsertSql<TType>(TableName, "ID");
-                    _database.ExecuteSQL(SQL, value);
-                    // The new ID is read back as MAX(ID), which assumes no other insert happened
-                    // in between.
-                    dataTable = _database.ExecuteSQL($"SELECT MAX(ID) as ID FROM {TableName}");
-                    value.ID = Convert.ToInt32(dataTable.Rows[0]["ID"],System.Globalization.CultureInfo.CurrentCulture);
-                }
-                else
-                {
-                    SQL = _database.UPDATESql<TType>(TableName, new string[] { "ID" });
-                    _database.ExecuteSQL(SQL, value);
-                }
+                    string SQL = "";
+                    DataTable dataTable = _database.ExecuteSQL($"SELECT * FROM {TableName}" +
+                                           $"\r\n WHERE ID = {value.ID}");
+                    if (dataTable.Rows.Count == 0)
+                    {
+                        SQL = _database.InsertSql<TType>(TableName, "ID");
+                        _database.ExecuteSQL(SQL, value);
+                        // The new ID is read back as MAX(ID): no other insert of this program runs
+                        // in between.
+                        dataTable = _database.ExecuteSQL($"SELECT MAX(ID) as ID FROM {TableName}");
+                        value.ID = Convert.ToInt32(dataTable.Rows[0]["ID"],System.Globalization.CultureInfo.CurrentCulture);
+                    }
+                    else
+                    {
+                        SQL = _database.UPDATESql<TType>(TableName, new string[] { "ID" });
+                        _database.ExecuteSQL(SQL, value);
+                    }
 
-                System.Threading.Tasks.Task.Delay(10).Wait();
+                    System.Threading.Tasks.Task.Delay(10).Wait();
 
-                // Replaces the cached entry in place, or appends it. Nothing is cached while Items
-                // is null.
-                var i = Items?.FirstOrDefault(x => x.ID == value.ID);
-                if (i != null)
-                {
-                    var p = Items.IndexOf(i);
-                    Items[p] = value;
-                }
-                else
-                {
-                    Items?.Add(value);
-                }
+                    // Replaces the cached entry in place, or appends it. Nothing is cached while Items
+                    // is null.
+                    var i = Items?.FirstOrDefault(x => x.ID == value.ID);
+                    if (i != null)
+                    {
+                        var p = Items.IndexOf(i);
+                        Items[p] = value;
+                    }
+                    else
+                    {
+                        Items?.Add(value);
+                    }
 
-                return value.ID;
+                    return value.ID;
+                }
             });
 
            

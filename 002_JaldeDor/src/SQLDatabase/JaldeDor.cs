@@ -75,9 +75,8 @@ namespace JaldeDor.SQLDatabase
                     continue;
 
                 s = item.ColumnName ?? "";
-                // The last column is compared by name, so when the key is last the column before
-                // it keeps a trailing comma.
-                if (item.ColumnName != table.Columns[table.Columns.Count - 1].ColumnName)
+                // The last column but the key takes no separator.
+                if (item != table.Columns.Cast<DataColumn>().Last(x => x.ColumnName != primaryKey))
                 {
                     s += $", {Environment.NewLine}";
                 }

@@ -73,7 +73,7 @@ namespace JaldeDor.SQLDatabase
             {
                 string sql = $"SELECT TABLE_NAME " +
                     $" FROM INFORMATION_SCHEMA.TABLES " +
-                    $" WHERE TABLE_TYPE = 'BASE TABLE' ORDER BY TABLE_NAME ASC";
+                    $" WHERE TABLE_TYPE = 'BASE TABLE' AND TABLE_SCHEMA = DATABASE() ORDER BY TABLE_NAME ASC";
                 
                 return ExecuteSQL(sql).Rows.Cast<DataRow>().Select(x => x["TABLE_NAME"].ToString());
             }
@@ -296,10 +296,10 @@ namespace JaldeDor.SQLDatabase
 
                 case "DateTime": return "datetime";//	[dbDate], [dbTime]
 
-                case "Guid": return "uniqueidentifier";
+                case "Guid": return "char(36)";
 
                 //https://mariadb.com/kb/en/data-type-storage-requirements/
-                case "Object": return "variant";
+                case "Object": return "longblob";
 
                 case "String": return "nvarchar(255) ";
                 default:
@@ -352,7 +352,7 @@ namespace JaldeDor.SQLDatabase
             {
                 newLine = " " + item.Name + " = @" + item.Name;
 
-                if (item != infos.Last())
+                if (item != infos.Last(x => !primaryKey.Contains(x.Name)))
                 {
                     newLine = newLine + ", " + Environment.NewLine;
                 }
@@ -412,7 +412,7 @@ namespace JaldeDor.SQLDatabase
 
                 newLine = item.Name ?? "";
 
-                if (item != infos.Last())
+                if (item != infos.Last(x => x.Name != primaryKey))
                 {
                     newLine = newLine + ", " + Environment.NewLine;
                 }
