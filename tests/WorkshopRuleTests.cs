@@ -55,8 +55,9 @@ namespace Tests
             int year = DateTime.Now.Year;
             // Same month as the start of the range: the range's year.
             Assert.Equal(new DateTime(year + 1, 6, 10), ReminderListItem.CalculateDate(new DateTime(year + 1, 6, 1), new DateTime(year + 1, 7, 1), new DateTime(year - 1, 6, 10)));
-            // A range running into next year: next year.
-            Assert.Equal(new DateTime(year + 1, 2, 3), ReminderListItem.CalculateDate(new DateTime(year, 11, 1), new DateTime(year + 1, 1, 31), new DateTime(year - 1, 2, 3)));
+            // A range running into next year: next year up to its last month, this year after it.
+            Assert.Equal(new DateTime(year + 1, 1, 3), ReminderListItem.CalculateDate(new DateTime(year, 11, 1), new DateTime(year + 1, 1, 31), new DateTime(year - 1, 1, 3)));
+            Assert.Equal(new DateTime(year, 12, 3), ReminderListItem.CalculateDate(new DateTime(year, 11, 1), new DateTime(year + 1, 1, 31), new DateTime(year - 1, 12, 3)));
             // Otherwise this year.
             Assert.Equal(new DateTime(year, 3, 3), ReminderListItem.CalculateDate(new DateTime(year, 5, 1), new DateTime(year, 6, 1), new DateTime(year - 1, 3, 3)));
         }

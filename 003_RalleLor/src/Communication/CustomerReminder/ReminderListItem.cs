@@ -87,8 +87,9 @@ namespace RalleLor.Communication.CustomerReminder
 
         /// <summary>
         /// Moves the date to a target year: by default the current year Y; the year of selectFrom
-        /// when the months match; otherwise the year of selectTo if it is later than Y. For
-        /// example, February of Y-1 with a range from November Y to January Y+1 gives February Y+1.
+        /// when the months match; otherwise the year of selectTo if it is later than Y and the
+        /// month is not past selectTo's. For example, with a range from November Y to January Y+1,
+        /// January of Y-1 gives January Y+1 and December of Y-1 gives December Y.
         /// AddYears turns 29 February into 28 February in a non-leap year.
         /// </summary>
         public static DateTime CalculateDate(DateTime selectFrom, DateTime selectTo, DateTime date)
@@ -98,7 +99,7 @@ namespace RalleLor.Communication.CustomerReminder
             {
                 years = selectFrom.Year - date.Year;
             }
-            else if (selectTo.Year > DateTime.Now.Year)
+            else if (selectTo.Year > DateTime.Now.Year && date.Month <= selectTo.Month)
             {
                 years = selectTo.Year - date.Year;
             }
