@@ -264,7 +264,7 @@ namespace RalleLor.Appointment
                 if (bookedAppointment == null)
                 {
                     bookedAppointment = model.GetBookAppointment();
-                    _bookAppointmentDto.ID = await DataModel.DataSource.Tables.BookAppointments.SetItem(bookedAppointment);
+                    bookedAppointment.ID = await DataModel.DataSource.Tables.BookAppointments.SetItem(bookedAppointment);
                 }
 
                 await Update(bookedAppointment);

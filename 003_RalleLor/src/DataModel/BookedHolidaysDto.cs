@@ -27,13 +27,13 @@ namespace RalleLor.DataModel
             }
             int id = await base.SetItem(value);
             BookedHolidayDto item = await GetItem(id);
-            if (string.IsNullOrEmpty(item.StaffProfileRef))
+            if (string.IsNullOrEmpty(item.BookedHolidayRef))
             {
                 value.BookedHolidayRef = itemRef;
                 await base.SetItem(value);
             }
             
-            return await base.SetItem(value);
+            return id;
         }
 
         /// <summary>

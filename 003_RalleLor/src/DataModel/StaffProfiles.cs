@@ -49,8 +49,8 @@ namespace RalleLor.DataModel
           await base.SetItem ( value );
         }
 
-        // The returned ID comes from this final write.
-        return await base.SetItem (value);
+        // The returned ID is the one of the first write; a later write keeps it.
+        return id;
       }
 
   private string GetSPREF => CreateNewRef("SPREF", "StaffProfileRef");

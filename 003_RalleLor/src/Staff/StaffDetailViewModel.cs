@@ -86,6 +86,7 @@ namespace RalleLor.Staff
 
         private void RemoveStaffCommandExecute()
         {
+            if (StaffProfile == null) return;
             if(MessageBox.Show(Application.Current.MainWindow, $"Do you want to remove {StaffProfile.DisplayName}", "Staff Details", MessageBoxButton.YesNo, MessageBoxImage.Hand) == MessageBoxResult.No)
             {
                 return;
