@@ -69,9 +69,9 @@ namespace RalleLor.Custormer
 
                                     // A null customer field makes the lifted comparison false, so
                                     // that customer fails the field. So does a value shorter than
-                                    // the search text.
-                                    if (!isPostCode && (x.PostCode?.Length >= this.SearchPostCode?.Length))
-                                        isPostCode = x.PostCode.Substring(0, this.SearchPostCode.Length).Replace(" ", "").ToUpper() == this.SearchPostCode.Replace(" ", "").ToUpper();
+                                    // the search text. Postcodes are compared without spaces.
+                                    if (!isPostCode && x.PostCode != null)
+                                        isPostCode = x.PostCode.Replace(" ", "").ToUpper().StartsWith(this.SearchPostCode.Replace(" ", "").ToUpper(), System.StringComparison.Ordinal);
 
                                     if (!isFirstName && (x.FirstName?.Length >= this.SearchFirstname?.Length))
                                         isFirstName = x.FirstName.Substring(0, this.SearchFirstname.Length).ToUpper() == this.SearchFirstname.ToUpper();
@@ -132,6 +132,7 @@ namespace RalleLor.Custormer
                 this._customers = await DataSource.Tables.Customers.GetItems();
                 this.CustomerList = new ObservableCollection<CustomerDetailDto>(this._customers);
             }
+            this.Customer = this._customers.FirstOrDefault(x => x.CustomerRef.Equals(customerRef));
         }
 
         /// <summary>

@@ -141,7 +141,9 @@ namespace RalleLor.Vehicle
         {
             // An empty filter matches everything. A filter is a case-insensitive prefix match, and
             // a vehicle whose field is null or shorter than the filter text is left out. For
-            // example, "ab1" matches "AB12 CDE".
+            // example, "ab1" matches "AB12 CDE". Registrations are compared without spaces, so
+            // "ab12c" matches it too. A filter typed before the list has loaded waits for the next.
+            if (_vehicles == null) return;
             VehicleList = new ObservableCollection<VehicleDetailDto>(_vehicles.Where(x =>
                 {
                     var searchReg = string.IsNullOrEmpty(SearchRegnumber);
@@ -150,10 +152,10 @@ namespace RalleLor.Vehicle
 
                     if (!searchReg)
                     {
-                        if (x.RegNumber?.Length >= SearchRegnumber?.Length)
+                        if (x.RegNumber != null)
                         {
-                            searchReg = x.RegNumber.Substring(0, SearchRegnumber.Length).Replace(" ", "").ToUpper() ==
-                                        SearchRegnumber.Replace(" ", "").ToUpper();
+                            searchReg = x.RegNumber.Replace(" ", "").ToUpper().StartsWith(
+                                        SearchRegnumber.Replace(" ", "").ToUpper(), StringComparison.Ordinal);
                         }
                     }
 

@@ -80,6 +80,7 @@ namespace RalleLor.Vehicle
 
             if (await ShowDialogAsync(new SelectCustormerView(), model))
             {
+                CustomerID = model.Customer.ID;
                 CustomerRef = model.Customer.CustomerRef;
             }
         }
@@ -159,14 +160,23 @@ namespace RalleLor.Vehicle
             Scheduledate = vehicle?.Scheduledate?? string.Empty;
             Comment = vehicle?.Comment?? string.Empty;
 
+            // A vehicle without a date shows today's, not the one of the vehicle before.
             if (string.IsNullOrEmpty(vehicle?.MOTdate) == false)
             {
                 MOTdateTime = Convert.ToDateTime(vehicle.MOTdate);
+            }
+            else
+            {
+                MOTdateTime = DateTime.Now;
             }
 
             if (string.IsNullOrEmpty(vehicle?.Servicedate)==false)
             {
                 ServicedateTime = Convert.ToDateTime(vehicle.Servicedate);
+            }
+            else
+            {
+                ServicedateTime = DateTime.Now;
             }
 
             WorkList.Clear();
@@ -183,7 +193,7 @@ namespace RalleLor.Vehicle
 
             if (string.IsNullOrEmpty(CarMakeItem))
             {
-                CarModelItem = CarMakeList.FirstOrDefault();
+                CarMakeItem = CarMakeList.FirstOrDefault();
             }
         }
         
