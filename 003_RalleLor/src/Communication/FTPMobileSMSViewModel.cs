@@ -124,6 +124,7 @@ namespace RalleLor.Communication
 				ServiceDataContext = new ReminderListViewModel(RemainderEnum.Service, sendSMS);
 				ServiceDataContext.UpdateRemainderList(SelectFrom, SelectTo);
 
+				MobileItems.Clear();
 				foreach (var item in DataSource.Tables.Communications.Items)
 				{
 					MobileItems.Add(item);

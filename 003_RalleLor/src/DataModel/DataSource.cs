@@ -123,13 +123,14 @@ namespace RalleLor.DataModel
                 DatabaseItem = await DatabaseCollection.Instance.GetSelectedDatabaseItem();
             }
 
-            // Keeps asking until a database is chosen. Answering No calls Shutdown.
+            // Keeps asking until a database is chosen. Answering No calls Shutdown and stops asking.
             while (DatabaseItem == null)
             {
 
                 if (MessageBox.Show(Application.Current.MainWindow, "Database not selected \nDo you want to create/Select a database", "Select Database", MessageBoxButton.YesNo, MessageBoxImage.Hand) == MessageBoxResult.No)
                 {
                     Application.Current.Shutdown();
+                    return;
                 }
                 Window window = new global::JaldeDor.Views.DatabaseCollectionView() { Owner = Application.Current.MainWindow };
                 window.ShowDialog();
