@@ -122,7 +122,7 @@ namespace RalleLor.RibbonMenu
 				dialog.DataModel.UpdateView(DataSource.Tables.DatabaseItem);
 				await ShowDialogAsync(dialog);
 			}
-			catch (Exception) { }
+			catch (Exception ex) { MessageBox.Show(ex.Message, "User List", MessageBoxButton.OK, MessageBoxImage.Error); }
 			finally { NavigationMessenger.Send(new UpdateMainViewNotification()); }
 		}
 

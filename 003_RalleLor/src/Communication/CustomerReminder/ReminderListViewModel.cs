@@ -56,30 +56,40 @@ namespace RalleLor.Communication.CustomerReminder
         private async void SendCommandExecute(object parem)
         {
             _isSendingSMS = true;
-            // The query is deferred: it is counted once for the progress bar and run again by the
-            // loop. Only rows ticked to send and not yet sent are picked.
-            var sendingList = ReminderList.Where(x => x.SendMesage && !x.SentMesage);
-            using (var dlg = MessageWindow.ShowProgressBarView($"Sending SMS", sendingList.Count()))
+            try
             {
-                foreach (var item in sendingList)
+                // The query is deferred: it is counted once for the progress bar and run again by the
+                // loop. Only rows ticked to send and not yet sent are picked.
+                var sendingList = ReminderList.Where(x => x.SendMesage && !x.SentMesage);
+                using (var dlg = MessageWindow.ShowProgressBarView($"Sending SMS", sendingList.Count()))
                 {
-                    dlg.IncrementProgressBar($"{item.FirstName} {item.Surname}");
-                    // The name, mobile number and this list's message must be set on the sender,
-                    // which both lists share, before each send.
-                    _sendSMS.Select(item.FirstName, item.Surname, item.Mobile);
-                    _sendSMS.SendMessage = SendMessage;
-                    // A send that did not go (no valid number, no phone, no answer) is not recorded.
-                    if (!await _sendSMS.SendSMS()) continue;
-                    // Each row is saved straight after its message, with today's date, so rows
-                    // already done stay recorded if a later send throws.
-                    item.SentMesage = true;
-                    item.ReminderSentDto.DateSent = DateTime.Now.ToShortDateString();
-                    item.ReminderSentDto.MessageSent = _sendSMS.SendMessage;
-                    await DataSource.Tables.RemindersSent.SetItem(item.ReminderSentDto);
+                    foreach (var item in sendingList)
+                    {
+                        dlg.IncrementProgressBar($"{item.FirstName} {item.Surname}");
+                        // The name, mobile number and this list's message must be set on the sender,
+                        // which both lists share, before each send.
+                        _sendSMS.Select(item.FirstName, item.Surname, item.Mobile);
+                        _sendSMS.SendMessage = SendMessage;
+                        // A send that did not go (no valid number, no phone, no answer) is not recorded.
+                        if (!await _sendSMS.SendSMS()) continue;
+                        // Each row is saved straight after its message, with today's date, so rows
+                        // already done stay recorded if a later send throws.
+                        item.SentMesage = true;
+                        item.ReminderSentDto.DateSent = DateTime.Now.ToShortDateString();
+                        item.ReminderSentDto.MessageSent = _sendSMS.SendMessage;
+                        await DataSource.Tables.RemindersSent.SetItem(item.ReminderSentDto);
+                    }
                 }
             }
-
-            _isSendingSMS = false;
+            catch (Exception ex)
+            {
+                // A send or save that throws stops the round; the rows done before stay recorded.
+                System.Windows.MessageBox.Show(ex.Message, "Sending SMS", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
+            finally
+            {
+                _isSendingSMS = false;
+            }
         }
 
         #endregion
