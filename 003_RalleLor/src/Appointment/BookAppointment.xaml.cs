@@ -79,14 +79,14 @@ namespace RalleLor.Appointment
 
         private async Task UpdateAppointment()
         {
-            // The calendar is cleared before refilling, so reloads do not add duplicates.
-            ResetMonth();
-
             var firstDate = WeekDays.First();
             var lastDate = WeekDays.Last();
 
 
             var items = (await DataModel.DataSource.Tables.BookAppointments.GetItems()).Where(x => IsDateInCurrentWeek(x.AppointmentDateTime));
+            // The calendar is cleared right before refilling, after the read, so reloads that
+            // overlap do not add duplicates.
+            ResetMonth();
             // Sorted by time, so each day's panel lists bookings in order.
             foreach (var appointmentDto in items.OrderBy(x => x.AppointmentDateTime))
             {

@@ -173,9 +173,10 @@ namespace RalleLor.Staff
             Education = profile.Education;
             Holidays = profile.Holidays;
             DisplayName = profile.ToString();
-            // Counts calendar years only. Someone born in December 2000 shows as 24 throughout
-            // 2024, even before their birthday.
+            // Counts whole years: someone born in December 2000 shows as 23 in 2024 until their
+            // birthday.
             Age = DateTime.Now.Year - DateOfBirth.Year;
+            if (DateOfBirth.Date > DateTime.Now.Date.AddYears(-Age)) Age--;
             // Uses the current year's bank holidays, not the year of employment. It must be set
             // before StatutoryHolidays, which subtracts it.
             BankHolidays = UKBankHoliday.BankHolidays(DateTime.Now.Year).Count;

@@ -102,13 +102,13 @@ namespace RalleLor.Staff.Holiday
         }
         private async void AddCommandExecute()
         {
-            // GetWorkingDays skips the start day, so the +1 adds it back. Monday to Friday gives 4
-            // + 1 = 5 days, less any bank holidays in the range.
+            // GetWorkingDays skips the start day, so the +1 adds it back when it is a weekday.
+            // Monday to Friday gives 4 + 1 = 5 days, less any bank holidays in the range.
             var bankHolidayCount = _bankHolidays.Where(x => x.Ticks >= StartDate.Ticks && x.Ticks <= EndDate.Ticks).Count();
             var workingDays = GetWorkingDays(StartDate, EndDate);
             // The smallest remaining value in the list is treated as the current balance.
             var remainingHolidays = BookedHolidays.Min(x => x.RemainingHolidays);
-            int days = workingDays + 1 - bankHolidayCount;
+            int days = workingDays + (StartDate.DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday ? 0 : 1) - bankHolidayCount;
 
             var holiday = new BookedHolidayDto()
             {

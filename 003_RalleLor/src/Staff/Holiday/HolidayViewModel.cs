@@ -13,16 +13,21 @@ namespace RalleLor.Staff.Holiday
     /// </summary>
     public class HolidayViewModel : CalendarViewModel
     {
+        private int _update;
+
         protected override void Loaded(object sender, RoutedEventArgs e)
         {
             base.Loaded(sender, e);
         }
         public override async void UpdateCalender(DateTime dateTime)
         {
+            int update = ++_update;
             base.UpdateCalender(dateTime);
             // Every booking is read, whatever its year, so leave on the grid's days from the
-            // month before or after shows too; days outside the grid are skipped below.
+            // month before or after shows too; days outside the grid are skipped below. Only the
+            // last of overlapping updates marks the grid.
             var holidays = await DataSource.Tables.BookedHolidays.GetItems();
+            if (update != _update) return;
             foreach(var holiday in holidays)
             {
                 for (DateTime timer = holiday.StartDate; timer <= holiday.EndDate; timer = timer.AddDays(1))
