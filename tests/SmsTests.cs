@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
 using System.Threading.Tasks;
 using DorsaZa;
 using DorsaZa.DataModel;
@@ -73,6 +75,25 @@ namespace Tests
             Assert.Equal("07700 900123", status.MobileNumber);
         }
 
+        [SkippableFact]
+        public async Task RepliesAreReadAgainAfterAListingFailed()
+        {
+            var ftp = await Connect();
+            var mobile = new MobileId { MobileNumber = "0770" + new Random().Next(1000000, 9999999), MobileID = "phone1" };
+            var sms = new SendSMSViewModel(ftp);
+            sms.SelectMobile(mobile);
+            var service = typeof(SendSMSViewModel).GetField("_fTPService", BindingFlags.NonPublic | BindingFlags.Instance);
+            var idle = typeof(SendSMSViewModel).GetMethod("OnIdle", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            // An idle tick while the connection is down reads nothing; the next one reads again.
+            service.SetValue(sms, new FTPService(new NNServiceSoapClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:1/NNService.asmx")), ftp.Login));
+            idle.Invoke(sms, new object[] { null, EventArgs.Empty });
+            service.SetValue(sms, ftp);
+            ftp.FTPUploadTextFile(new SMSStatus { Message = "Delivered", MessageSent = true }.ToString(), mobile.MobileNumber + "/ReplyNotification1.txt");
+            idle.Invoke(sms, new object[] { null, EventArgs.Empty });
+            Assert.StartsWith("Delivered", sms.RecivedMessage);
+        }
+
         [Fact]
         public void SendIsRefusedWithoutAValidNumber()
         {
@@ -90,6 +111,11 @@ namespace Tests
 
             var status = SMSStatus.Create(new SMSStatus { Message = "Sent", MessageSent = true, MobileNumber = "0770" }.ToString());
             Assert.Equal(("Sent", true, "0770", false, false), (status.Message, status.MessageSent, status.MobileNumber, status.Sending, status.Error));
+
+            // A saved phone list reads back as it was saved.
+            var list = new PhoneNumbers();
+            list.Items.RemoveRange(1, 3);
+            Assert.Equal(new[] { "1" }, PhoneNumbers.Create(list.ToString()).Items.Select(p => p.ID));
         }
     }
 }

@@ -16,9 +16,8 @@ namespace DorsaZa.FTPMobileSMS
         public PhoneNumbers()
         {
 
-            // Deserialising creates four sample entries through this constructor first; because
-            // Items has no setter, Json.NET adds the entries from the JSON to that list instead of
-            // replacing it.
+            // A new list starts with four sample entries; deserialising does not use this
+            // constructor.
             Items = new List<PhoneNumber>()
                            {
                                 new PhoneNumber ("1", "firstname1", "surname1", "1234" , "Hello world1"),
@@ -30,6 +29,15 @@ namespace DorsaZa.FTPMobileSMS
         }
  
  
+        /// <summary>
+        /// Deserialising takes the entries of the JSON alone.
+        /// </summary>
+        [JsonConstructor]
+        private PhoneNumbers(List<PhoneNumber> items)
+        {
+            Items = items ?? new List<PhoneNumber>();
+        }
+
         // Create 
         public static PhoneNumbers Create(string json) => JsonConvert.DeserializeObject<PhoneNumbers>(json);
 

@@ -4,7 +4,9 @@ using NNViewModel;
 using NNViewModel.Views;
 using System;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.Linq;
+using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
 using static DorsaZa.DataModel.PhoneNumber;
@@ -45,7 +47,19 @@ namespace DorsaZa.FTPMobileSMS
 
             _isReading = true;
 
-            foreach (var notification in from f in _fTPService.FTPDirectory(_mobileItem.MobileNumber)
+            // A listing that fails, e.g. on a dropped connection, is tried again on the next tick.
+            IEnumerable<FTPItem> files;
+            try
+            {
+                files = _fTPService.FTPDirectory(_mobileItem.MobileNumber);
+            }
+            catch (Exception ex) when (ex is CommunicationException || ex is TimeoutException)
+            {
+                _isReading = false;
+                return;
+            }
+
+            foreach (var notification in from f in files
                                          where !f.IsFolder && f.Name.Trim().Contains("ReplyNotification")
 
                                          select f)
@@ -153,8 +167,9 @@ namespace DorsaZa.FTPMobileSMS
                 IsSending = false;
                 return ok;
             }
-            catch 
+            catch (Exception ex)
             {
+                RecivedMessage = ex.Message + "\n" + RecivedMessage;
             }
             IsSending = false;
             return false;
