@@ -47,12 +47,13 @@ namespace DorsaZa.FTPServer
 
         /// <summary>
         /// Child nodes start reading their folder at once; the returned task is not awaited, so the
-        /// rows fill in after construction.
+        /// rows fill in after construction. A child's path runs from the root through its parent's.
         /// </summary>
-        public FTPRootTreeNode(FTPService fTPService, FTPItem item)
+        public FTPRootTreeNode(FTPService fTPService, FTPItem item, string parentPath)
         {
             _fTPService = fTPService;
-            _path = Name = item.Name;
+            Name = item.Name;
+            _path = string.IsNullOrEmpty(parentPath) ? item.Name : parentPath + @"\" + item.Name;
             ReadFolder();
         }
 
@@ -75,9 +76,9 @@ namespace DorsaZa.FTPServer
             }
             else
             {
-                // A repeat read clears the file list but not Rows, so subfolders already listed
-                // are added again.
+                // A repeat read clears the file list and the subfolders listed before.
                 FileList.Items.Clear();
+                Rows.Clear();
             }
 
             await Task.Run(() =>
@@ -88,7 +89,7 @@ namespace DorsaZa.FTPServer
                      {
                          if (_folderNames == null || _folderNames.Contains(item.Name))
                          {
-                             NNViewModel.DispatchService.Invoke(() => Rows.Add(new FTPRootTreeNode(_fTPService, item)));
+                             NNViewModel.DispatchService.Invoke(() => Rows.Add(new FTPRootTreeNode(_fTPService, item, _path)));
                          }
                      }
                      else
@@ -113,8 +114,8 @@ namespace DorsaZa.FTPServer
             if (!  (param is FTPItem item)) return;
 
             // Every opened file is downloaded to the same local file, so each one overwrites the
-            // one before.
-            string localPath = NNViewModel.DefaultPaths.LocationFor.ProgramDataPath + @"\FTPItem.txt";
+            // one before. It keeps the file's extension, so it opens with the program for its type.
+            string localPath = NNViewModel.DefaultPaths.LocationFor.ProgramDataPath + @"\FTPItem" + System.IO.Path.GetExtension(item.Name);
             string imagePath = _path + @"\" + item.Name;
 
             if (_fTPService.FTPDownLoadFile(imagePath, localPath))
