@@ -33,6 +33,16 @@ namespace Tests
                 Assert.Same(third, skins.GetSkin("Default 2"));
                 Assert.NotNull(skins.GetSkin("WorkSheet"));
                 Assert.Null(skins.GetSkin("worksheet"));
+
+                // A name still in use is not given again after another default one is removed.
+                skins.DeleteItem(first);
+                var fourth = new SkinLayoutDto();
+                await skins.AddNew(fourth);
+                Assert.Equal("Default 3", fourth.Name);
+                await templates.AddNew(new DataTempladeDto());
+                templates.DeleteItem((await templates.GetItems()).First());
+                await templates.AddNew(new DataTempladeDto());
+                Assert.Equal(new[] { "Default 2", "Default 3" }, (await templates.GetItems()).Select(t => t.Name).OrderBy(n => n));
             }
         }
 

@@ -29,9 +29,11 @@ namespace CynoRel
             if (string.IsNullOrEmpty(value.Name))
             {
                 // Counts every name containing "Default" anywhere. With "Default 1" and "Default
-                // 2" present, the new name is "Default 3".
+                // 2" present, the new name is "Default 3"; a name still in use steps on, so with
+                // only "Default 2" left the new name is "Default 3" too.
                 var Next_ID = Items.Where((i) => i.Name.Contains(DEFAULT_NAME)).Count();
                 value.Name = $"{DEFAULT_NAME} {++Next_ID}";
+                while (Items.Any((i) => i.Name == value.Name)) value.Name = $"{DEFAULT_NAME} {++Next_ID}";
             }
 
             return base.SetItem(value);
@@ -78,6 +80,7 @@ namespace CynoRel
                 // Same naming rule as SkinLayouts.SetItem.
                 var Next_ID = Items.Where((i) => i.Name.Contains(DEFAULT_NAME)).Count();
                 value.Name = $"{DEFAULT_NAME} {++Next_ID}";
+                while (Items.Any((i) => i.Name == value.Name)) value.Name = $"{DEFAULT_NAME} {++Next_ID}";
             }
 
             return base.SetItem(value);
