@@ -19,10 +19,10 @@ namespace CynoRel
                     pick.InitialDirectory = System.IO.Path.GetDirectoryName(fullPath);
                     pick.FileName = System.IO.Path.GetFileName(fullPath);
                 }
-                pick.Filter = "bmp files (*.bmp)|*.png|All files (*.*)|*.*";
+                pick.Filter = "bmp files (*.bmp)|*.bmp|All files (*.*)|*.*";
                 pick.FilterIndex = 1;
                 pick.RestoreDirectory = true;
-                pick.CheckFileExists = false;
+                pick.CheckFileExists = true;
                 pick.CheckPathExists = true;
 
                 if (pick.ShowDialog() == DialogResult.OK)

@@ -213,7 +213,7 @@ namespace CynoRel.Script
         private byte[] GetBytes(string wPFscript)
         {
             // Side effect: the text being encoded becomes the current WPFScript, or the
-            // placeholder when empty.
+            // placeholder when empty, which is then what is encoded.
             WPFScript = string.IsNullOrEmpty(wPFscript) ? Empty() : wPFscript;
 
             System.Text.Encoding encoding = System.Text.Encoding.UTF8;
@@ -222,7 +222,7 @@ namespace CynoRel.Script
                 return encoding.GetBytes(wPFscript);
             }
 
-            return new byte[] { };
+            return encoding.GetBytes(WPFScript);
         }
 
         /// <summary>
@@ -396,10 +396,11 @@ namespace CynoRel.Editor
 
                 Context.UpdateLayout();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // ErrorMsg was cleared above, so it holds only this attempt's message.
-                ErrorMsg += "\n" + _wPFScriptToView?.Error;
+                // ErrorMsg was cleared above, so it holds only this attempt's message: the
+                // wrapper's parse error, or else the exception's own.
+                ErrorMsg += "\n" + (string.IsNullOrEmpty(_wPFScriptToView?.Error) ? ex.Message : _wPFScriptToView.Error);
             }
         }
 
@@ -578,8 +579,8 @@ namespace CynoRel.Editor.PrinterInt
         public static readonly PageLayout A4sL = new PageLayout("28cm", "21cm", "0.2cm", "0.2cm", "1cm", "0.2cm");
         public static readonly PageLayout A4 = new PageLayout("21cm", "28.0cm", "2.0cm", "1.5cm");
         public static readonly PageLayout A4s = new PageLayout("21cm", "28.0cm", "0.3cm", "0.3cm", "0.3cm", "0.3cm");
-        public static readonly PageLayout A4Narrow = new PageLayout("29.7cm", "42cm", "1.27cm", "1.27cm");
-        public static readonly PageLayout A4Moderate = new PageLayout("29.7cm", "42cm", "1.91cm", "2.54cm");
+        public static readonly PageLayout A4Narrow = new PageLayout("21cm", "29.7cm", "1.27cm", "1.27cm");
+        public static readonly PageLayout A4Moderate = new PageLayout("21cm", "29.7cm", "1.91cm", "2.54cm");
 
         /// <summary>
         /// Retrives Devive cap
