@@ -149,11 +149,11 @@ namespace RenveNia.Controls
 
         protected bool IsDateInCurrentWeek(DateTime dateTime)
         {
-            // Throws when WeekDays is empty. The range runs inclusively from Sunday 00:00 to 23:00
-            // on Saturday.
+            // Throws when WeekDays is empty. The range runs from Sunday 00:00 to the end of
+            // Saturday, so its last hourly slot covers 23:00 to midnight.
             var currentWeek =
                     dateTime.Ticks >= WeekDays.First().Date.Ticks
-                    && dateTime.Ticks <= WeekDays.Last().Date.AddHours(23).Ticks;
+                    && dateTime.Ticks < WeekDays.Last().Date.AddDays(1).Ticks;
 
             return currentWeek;
         }

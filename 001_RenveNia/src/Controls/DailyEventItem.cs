@@ -35,9 +35,9 @@ namespace RenveNia.Controls
 
         protected override void OnIdle(object sender, EventArgs e)
         {
-            // Only slots dated today are touched. Others keep whatever time-line state they last
-            // had.
-            if (!SelectedDate.Date.Equals(DateTime.Now.Date)) return;
+            // Only slots dated today show the time line; a slot of another day, such as
+            // yesterday's last hour after midnight, loses it.
+            if (!SelectedDate.Date.Equals(DateTime.Now.Date)) { ShowTimeLine = false; return; }
 
             // Flags the slot for the current hour and gives the minute within it, 0 to 59, for the
             // pointer.
