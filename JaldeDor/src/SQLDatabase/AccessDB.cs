@@ -34,7 +34,7 @@ namespace JaldeDor.SQLDatabase
         /// </summary>
         /// <param name="detail">The detail.</param>
         /// <returns></returns>
-        public static new AccessDB Create(ILoginDetail detail)
+        public static AccessDB Create(ILoginDetail detail)
         {
             if(string.IsNullOrEmpty(System.IO.Path.GetExtension(detail.DataSourcePath)))
             {
@@ -88,7 +88,7 @@ namespace JaldeDor.SQLDatabase
                 }
             }
 
-            return true; ;
+            return true;
         }
 
         #endregion
@@ -195,7 +195,7 @@ namespace JaldeDor.SQLDatabase
                         {
                             con.Open();
                             // OleDb binds by position: the ID of an UPDATE's WHERE goes last.
-                            cmd.Parameters.AddRange(this.CreateSqlCeParameter(SQL, value));
+                            cmd.Parameters.AddRange(this.CreateOleDbParameter(SQL, value));
                             cmd.ExecuteNonQuery();
                         }
                         finally
@@ -223,41 +223,41 @@ namespace JaldeDor.SQLDatabase
 
             StringBuilder sb = new StringBuilder();
 
-            string newLine = "UPDATE [" + table + "] SET " + Environment.NewLine;
+            string sqlLine = "UPDATE [" + table + "] SET " + Environment.NewLine;
 
-            sb.Append(newLine);
+            sb.Append(sqlLine);
 
-            StringBuilder WHERE = new StringBuilder();
-            StringBuilder YetToBeSelected = new StringBuilder();
+            StringBuilder where = new StringBuilder();
+            StringBuilder updates = new StringBuilder();
 
             foreach (var item in infos)
             {
-                newLine = " [" + item.Name + "] = @" + item.Name;
+                sqlLine = " [" + item.Name + "] = @" + item.Name;
 
                 if (item != infos.Last(x => !primaryKey.Contains(x.Name)))
                 {
-                    newLine = newLine + ", " + Environment.NewLine;
+                    sqlLine = sqlLine + ", " + Environment.NewLine;
                 }
 
                 if (primaryKey.Contains(item.Name))
                 {
-                        if (WHERE.Length < 1)
+                        if (where.Length < 1)
                     {
-                        WHERE.Append((Environment.NewLine + " WHERE " + newLine).Replace(",", ""));
+                        where.Append((Environment.NewLine + " WHERE " + sqlLine).Replace(",", ""));
                     }
                     else
                     {
-                        WHERE.Append(("   AND" + newLine).Replace(",", ""));
+                        where.Append(("   AND" + sqlLine).Replace(",", ""));
                     }
                 }
                 else
                 {
-                    YetToBeSelected.Append(newLine);
+                    updates.Append(sqlLine);
                 }
             }
 
-            sb.Append(YetToBeSelected);
-            sb.Append(WHERE);
+            sb.Append(updates);
+            sb.Append(where);
             return sb.ToString();
         }
 
@@ -274,15 +274,15 @@ namespace JaldeDor.SQLDatabase
 
             StringBuilder sb = new StringBuilder();
 
-            string newLine = "INSERT INTO " + table + " ";
+            string sqlLine = "INSERT INTO " + table + " ";
 
-            sb.Append(newLine);
+            sb.Append(sqlLine);
 
-            StringBuilder row1 = new StringBuilder();
-            row1.Append("(");
+            StringBuilder propNames = new StringBuilder();
+            propNames.Append("(");
 
-            StringBuilder row2 = new StringBuilder();
-            row2.Append(" VALUES (");
+            StringBuilder values = new StringBuilder();
+            values.Append(" VALUES (");
 
 
             foreach (var item in infos)
@@ -292,23 +292,23 @@ namespace JaldeDor.SQLDatabase
                     continue;
                 }
 
-                newLine = item.Name ?? "";
+                sqlLine = item.Name ?? "";
 
                 if (item != infos.Last(x => x.Name != primaryKey))
                 {
-                    newLine += ", ";
+                    sqlLine += ", ";
                 }
 
-                row1.Append(newLine);
-                row2.Append("@" + newLine);
+                propNames.Append(sqlLine);
+                values.Append("@" + sqlLine);
             }
 
-            row1.Append(")");
-            row2.Append(")");
+            propNames.Append(")");
+            values.Append(")");
 
-            sb.Append(row1);
+            sb.Append(propNames);
             sb.Append(Environment.NewLine);
-            sb.Append(row2);
+            sb.Append(values);
 
             return sb.ToString();
         }
@@ -410,13 +410,13 @@ namespace JaldeDor.SQLDatabase
 
         #region methods
         /// <summary>
-        /// Creates the SQL ce parameter.
+        /// Creates the OleDb parameters.
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="sql">The SQL.</param>
         /// <param name="value">The value.</param>
         /// <returns></returns>
-        private OleDbParameter[] CreateSqlCeParameter<T>(string sql, T value)
+        private OleDbParameter[] CreateOleDbParameter<T>(string sql, T value)
         {
             List<OleDbParameter> parameters = new List<OleDbParameter>();
 
@@ -455,13 +455,13 @@ namespace JaldeDor.SQLDatabase
         }
 
         /// <summary>
-        /// Creates the SQL ce parameter.
+        /// Creates the OleDb parameters.
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="Parameters">The parameters.</param>
         /// <param name="sql">The SQL.</param>
         /// <param name="value">The value.</param>
-        private void CreateSqlCeParameter<T>(OleDbParameterCollection Parameters, string sql, T value)
+        private void CreateOleDbParameter<T>(OleDbParameterCollection Parameters, string sql, T value)
         {
             foreach (var prop in value.GetType().GetProperties())
             {

@@ -131,8 +131,8 @@ namespace JaldeDor.SQLDatabase
             {
                 // The "is" check picks the DataRow overload. Without it the generic overload would
                 // read the DataRow's own properties instead of its columns.
-                SqlCeParameter[] param = value is DataRow
-                   ? CreateSqlCeParameter(SQL, value as DataRow)
+                SqlCeParameter[] param = value is DataRow row
+                   ? CreateSqlCeParameter(SQL, row)
                    : CreateSqlCeParameter(SQL, value);
 
                 // If no "@name" in the SQL matches a property or column, nothing is run at all.

@@ -157,7 +157,7 @@ namespace JaldeDor.SQLDatabase
 
             try
             {
-                var parameters = value is DataRow row ? CreateSqlCeParameter(SQL, value as DataRow) : this.CreateSqlCeParameter(SQL, value);
+                var parameters = value is DataRow row ? CreateMySqlParameter(SQL, row) : this.CreateMySqlParameter(SQL, value);
 
                 if(parameters.Length < 1)
                 {
@@ -210,7 +210,7 @@ namespace JaldeDor.SQLDatabase
                 }
                 else
                 {
-                    sql.Append($"   ,");
+                    sql.Append("   ,");
                 }
 
                 if (column.ColumnName == primaryKey)
@@ -223,7 +223,7 @@ namespace JaldeDor.SQLDatabase
                 }
             }
 
-            sql.AppendFormat($")");
+            sql.AppendFormat(")");
 
             return sql.ToString();
         }
@@ -303,7 +303,7 @@ namespace JaldeDor.SQLDatabase
 
                 case "String": return "nvarchar(255) ";
                 default:
-                    return $"nvarchar(255)";
+                    return "nvarchar(255)";
             }
 
 
@@ -341,41 +341,41 @@ namespace JaldeDor.SQLDatabase
 
             StringBuilder sb = new StringBuilder();
 
-            string newLine = "UPDATE " + table + " SET " + Environment.NewLine;
+            string sqlLine = "UPDATE " + table + " SET " + Environment.NewLine;
 
-            sb.Append(newLine);
+            sb.Append(sqlLine);
 
-            StringBuilder WHERE = new StringBuilder();
-            StringBuilder YetToBeSelected = new StringBuilder();
+            StringBuilder where = new StringBuilder();
+            StringBuilder updates = new StringBuilder();
 
             foreach (var item in infos)
             {
-                newLine = " " + item.Name + " = @" + item.Name;
+                sqlLine = " " + item.Name + " = @" + item.Name;
 
                 if (item != infos.Last(x => !primaryKey.Contains(x.Name)))
                 {
-                    newLine = newLine + ", " + Environment.NewLine;
+                    sqlLine = sqlLine + ", " + Environment.NewLine;
                 }
 
                 if (primaryKey.Contains(item.Name))
                 {
-                    if (WHERE.Length < 1)
+                    if (where.Length < 1)
                     {
-                        WHERE.Append((Environment.NewLine + " WHERE" + newLine).Replace(",", ""));
+                        where.Append((Environment.NewLine + " WHERE" + sqlLine).Replace(",", ""));
                     }
                     else
                     {
-                        WHERE.Append(("   AND" + newLine).Replace(",", ""));
+                        where.Append(("   AND" + sqlLine).Replace(",", ""));
                     }
                 }
                 else
                 {
-                    YetToBeSelected.Append(newLine);
+                    updates.Append(sqlLine);
                 }
             }
 
-            sb.Append(YetToBeSelected);
-            sb.Append(WHERE);
+            sb.Append(updates);
+            sb.Append(where);
             return sb.ToString();
         }
 
@@ -392,15 +392,15 @@ namespace JaldeDor.SQLDatabase
 
             StringBuilder sb = new StringBuilder();
 
-            string newLine = "INSERT INTO " + table + " " + Environment.NewLine;
+            string sqlLine = "INSERT INTO " + table + " " + Environment.NewLine;
 
-            sb.Append(newLine);
+            sb.Append(sqlLine);
 
-            StringBuilder row1 = new StringBuilder();
-            row1.Append("(");
+            StringBuilder propNames = new StringBuilder();
+            propNames.Append("(");
 
-            StringBuilder row2 = new StringBuilder();
-            row2.Append("Values(");
+            StringBuilder values = new StringBuilder();
+            values.Append("Values(");
 
 
             foreach (var item in infos)
@@ -410,23 +410,23 @@ namespace JaldeDor.SQLDatabase
                     continue;
                 }
 
-                newLine = item.Name ?? "";
+                sqlLine = item.Name ?? "";
 
                 if (item != infos.Last(x => x.Name != primaryKey))
                 {
-                    newLine = newLine + ", " + Environment.NewLine;
+                    sqlLine = sqlLine + ", " + Environment.NewLine;
                 }
 
-                row1.Append(newLine);
-                row2.Append("@" + newLine);
+                propNames.Append(sqlLine);
+                values.Append("@" + sqlLine);
             }
 
-            row1.Append(")");
-            row2.Append(")");
+            propNames.Append(")");
+            values.Append(")");
 
-            sb.Append(row1);
+            sb.Append(propNames);
             sb.Append(Environment.NewLine);
-            sb.Append(row2);
+            sb.Append(values);
 
             return sb.ToString();
         }
@@ -442,7 +442,7 @@ namespace JaldeDor.SQLDatabase
         /// <param name="sql">The SQL.</param>
         /// <param name="value">The value.</param>
         /// <returns></returns>
-        private MySqlParameter[] CreateSqlCeParameter<T>(string SQL, T value)
+        private MySqlParameter[] CreateMySqlParameter<T>(string SQL, T value)
         {
             List<MySqlParameter> parameters = new List<MySqlParameter>();
 
@@ -464,7 +464,7 @@ namespace JaldeDor.SQLDatabase
         /// <param name="SQL"></param>
         /// <param name="row">The row.</param>
         /// <returns></returns>
-        private MySqlParameter[] CreateSqlCeParameter(string SQL, DataRow row)
+        private MySqlParameter[] CreateMySqlParameter(string SQL, DataRow row)
         {
 
             List<MySqlParameter> parameters = new List<MySqlParameter>();
