@@ -53,7 +53,7 @@ namespace JaldeDor
             get
             {
                 if (_databaseDic is null) return false;
-                return _databaseDic.Values.Any(x => x.HasChanged) == true ? true : false;
+                return _databaseDic.Values.Any(x => x.HasChanged);
             }
         }
 

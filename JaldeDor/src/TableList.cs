@@ -58,7 +58,7 @@ namespace JaldeDor
 
 		public bool HasChanged
 		{
-			get { return Items?.Any(x => x.HasChanged()) == true ? true : false; }
+			get { return Items?.Any(x => x.HasChanged()) == true; }
 		}
 
 		public abstract Task AddNew(modelT item);

@@ -84,7 +84,7 @@ namespace JaldeDor.LoginInfo
 
         public override async Task<bool> AddNew(Loginitem item)=> throw new NotSupportedException();
 
-        public async Task<Loginitem> GetISelectedtem()
+        public async Task<Loginitem> GetSelectedItem()
         {
             var items = await this.GetItems();
 

@@ -110,7 +110,7 @@ namespace JaldeDor.SQLDatabase
             // Waits for any running load to finish before querying.
             if (IsBusy)
             {
-                await Task.Run(dm<T>);
+                await Task.Run(WaitWhileBusy);
             }
            
             string con = $"{QuoteColumnName(columnName)} = {ToSqlLiteral(value)}";
@@ -258,7 +258,7 @@ namespace JaldeDor.SQLDatabase
                         _database.ExecuteSQL(SQL, value);
                     }
 
-                    System.Threading.Tasks.Task.Delay(10).Wait();
+                    Task.Delay(10).Wait();
 
                     // Replaces the cached entry in place, or appends it. Nothing is cached while Items
                     // is null.
@@ -310,8 +310,8 @@ namespace JaldeDor.SQLDatabase
         /// </summary>
         private static TType ConvertToDataType(DataRow row)
         {
-            System.Type type = typeof(TType);
-            System.Reflection.PropertyInfo[] props = type.GetProperties();
+            Type type = typeof(TType);
+            PropertyInfo[] props = type.GetProperties();
             var cols = row.Table.Columns.Cast<DataColumn>().ToList();
             var p = (TType)Activator.CreateInstance(type);
 
@@ -393,7 +393,7 @@ namespace JaldeDor.SQLDatabase
 
             return p;
         }
-        private void dm<T>()
+        private void WaitWhileBusy()
         {
             while (IsBusy)
             {

@@ -1,6 +1,4 @@
-using JaldeDor.LoginInfo;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 using System.Threading.Tasks;
 
 namespace JaldeDor.SQLDatabase

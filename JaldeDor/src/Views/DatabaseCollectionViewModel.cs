@@ -38,7 +38,7 @@ namespace JaldeDor.Views
 
         public bool RemoveCommandCanExecute(object parameter)
         {
-            return DatabaseTreeItem is null ? false : true;
+            return DatabaseTreeItem is not null;
         }
 
         private void RemoveCommandExecute(object parameter)

@@ -62,7 +62,6 @@ namespace JaldeDor.Views
             pBar.Visibility = Visibility.Visible;
             pBar.Maximum = maxValue;
             pBar.Value = 1;
-            pBar.Visibility = Visibility.Visible;
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace JaldeDor.Views.UserLogin
         public AddUserViewModel() : base()
         {
             IsTestLoginVisible = System.Windows.Visibility.Hidden;
-            AccessLevelItems = new ObservableCollection<JaldeDor.LoginInfo.AccesLevelEnum>(Enum.GetValues(typeof(JaldeDor.LoginInfo.AccesLevelEnum)).Cast<JaldeDor.LoginInfo.AccesLevelEnum>().ToList());
+            AccessLevelItems = new ObservableCollection<AccesLevelEnum>(Enum.GetValues(typeof(AccesLevelEnum)).Cast<AccesLevelEnum>().ToList());
         }
 
         protected override void Loaded(object sender, System.Windows.RoutedEventArgs e)
