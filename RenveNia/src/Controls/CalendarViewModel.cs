@@ -127,17 +127,15 @@ namespace RenveNia.Controls
 
             WeekDays.Clear();
 
-            foreach (var xWeek in MonthWeeks)
+            foreach (var week in MonthWeeks)
             {
                 // Compares day, month and year, so time of day is ignored. Exactly one week
                 // matches, since the weeks are consecutive and always contain SelectedDate.
-                var xAny = xWeek.Days.Any(x => x.Date.Day.Equals(SelectedDate.Day)
+                if (week.Days.Any(x => x.Date.Day.Equals(SelectedDate.Day)
                     && x.Date.Month.Equals(SelectedDate.Month)
-                    && x.Date.Year.Equals(SelectedDate.Year));
-
-                if (xAny)
+                    && x.Date.Year.Equals(SelectedDate.Year)))
                 {
-                    foreach (var day in xWeek.Days)
+                    foreach (var day in week.Days)
                     {
                         // Resets every hourly slot of the shown week to its empty placeholder.
                         day.DailyEvent.Clear();
@@ -151,11 +149,8 @@ namespace RenveNia.Controls
         {
             // Throws when WeekDays is empty. The range runs from Sunday 00:00 to the end of
             // Saturday, so its last hourly slot covers 23:00 to midnight.
-            var currentWeek =
-                    dateTime.Ticks >= WeekDays.First().Date.Ticks
+            return dateTime.Ticks >= WeekDays.First().Date.Ticks
                     && dateTime.Ticks < WeekDays.Last().Date.AddDays(1).Ticks;
-
-            return currentWeek;
         }
 
         public WeekDayViewModel GetItem(DateTime date)

@@ -39,14 +39,14 @@ namespace RenveNia.Controls
             if (Times.Count <= 0) return;
             // Null unless a slot is flagged as the current hour, which only happens on today's
             // date.
-            SelectedTime = Times.FirstOrDefault(x => x.ShowTimeLine ? true : false);
+            SelectedTime = Times.FirstOrDefault(x => x.ShowTimeLine);
         }
 
         #endregion
 
         #region Method
 
-        public void UpdateTimeEvent<T>(T model) where T : Controls.ISelectedDateItem
+        public void UpdateTimeEvent<T>(T model) where T : ISelectedDateItem
         {
             // Matches on date and hour. A model with no matching slot is ignored.
             var item = Times.FirstOrDefault(t => t.CompareTo(model.SelectedDate));
@@ -57,7 +57,7 @@ namespace RenveNia.Controls
             }
         }
 
-        public void AddToPanel<T>(T model) where T : Controls.ISelectedDateItem
+        public void AddToPanel<T>(T model) where T : ISelectedDateItem
         {
             var item = Times.FirstOrDefault(t => t.CompareTo(model.SelectedDate));
 
@@ -75,7 +75,7 @@ namespace RenveNia.Controls
 
         public bool CompareDate(DateTime dateTime)
         {
-            return dateTime.Day == _day.Day && dateTime.Month == _day.Month && dateTime.Year == _day.Year ? true : false;
+            return dateTime.Day == _day.Day && dateTime.Month == _day.Month && dateTime.Year == _day.Year;
         }
 
         public void Clear()

@@ -25,7 +25,7 @@ namespace RenveNia.Controls
 
         #region Method
 
-        public void UpdateDailyEvent<T>(T dailyEvent) where T : Controls.ISelectedDateItem
+        public void UpdateDailyEvent<T>(T dailyEvent) where T : ISelectedDateItem
         {
             // Items dated on other days are ignored, so callers may offer one item to every day of
             // the week.
@@ -35,7 +35,7 @@ namespace RenveNia.Controls
             }
         }
 
-        public void AddToPanel<T>(T dailyEvent) where T : Controls.ISelectedDateItem
+        public void AddToPanel<T>(T dailyEvent) where T : ISelectedDateItem
         {
             if (this.CompareDate(dailyEvent.SelectedDate))
             {

@@ -12,7 +12,7 @@ namespace RenveNia.Controls
     /// One cell of the month grid, holding the Gregorian date, Hijri text, bank-holiday label and
     /// today border.
     /// </summary>
-    public class WeekDayViewModel : NNViewModel.ViewModel
+    public class WeekDayViewModel : ViewModel
     {
         #region Constructor
 
@@ -20,13 +20,11 @@ namespace RenveNia.Controls
         {
             UkDate = dateTime;
 
-            var m = HijriCalender.MonthName(UkDate);
-
             // Formatted as day, month name, year. This, the bank-holiday flag and Content are
             // computed only here, so later changes to UkDate do not refresh them.
             IslamicDate = $"{HijriCalender.Day(UkDate)} {HijriCalender.MonthName(UkDate)} {HijriCalender.Year(UkDate)}";
 
-            DoubleClickCommand = new NNViewModel.Command(DoubleClickCommandExecute);
+            DoubleClickCommand = new Command(DoubleClickCommandExecute);
             IsUkBankHoliday = UKBankHoliday.IsBankHoliday(UkDate);
 
             // The generic label is used when the lookup gives no name for this date. A bank
@@ -61,14 +59,14 @@ namespace RenveNia.Controls
         {
             // Re-evaluated on every idle pass, so the border moves to the next cell after
             // midnight.
-            BorderColor = DateTime.Now.Date == UkDate.Date ? Brushes.DarkBlue : (object)Brushes.Transparent;
+            BorderColor = DateTime.Now.Date == UkDate.Date ? Brushes.DarkBlue : Brushes.Transparent;
         }
 
         #endregion
 
         #region Command
 
-        public NNViewModel.Command DoubleClickCommand { get; }
+        public Command DoubleClickCommand { get; }
         public void DoubleClickCommandExecute(object param)
         {
 

@@ -56,16 +56,16 @@ namespace RenveNia.Controls
         {
             // DayOfWeek counts from Sunday as 0, so this offset moves back to Sunday. Example:
             // Friday 1 March 2024 gives -5, so Days starts on Sunday 25 February.
-            var dayOfWeek = 0 - (int)startDate.DayOfWeek;
+            var toSunday = 0 - (int)startDate.DayOfWeek;
 
             Days = new[] {
-                     new DayViewModel(startDate.AddDays(dayOfWeek + 0)),
-                     new DayViewModel(startDate.AddDays(dayOfWeek + 1)),
-                     new DayViewModel(startDate.AddDays(dayOfWeek + 2)),
-                     new DayViewModel(startDate.AddDays(dayOfWeek + 3)),
-                     new DayViewModel(startDate.AddDays(dayOfWeek + 4)),
-                     new DayViewModel(startDate.AddDays(dayOfWeek + 5)),
-                     new DayViewModel(startDate.AddDays(dayOfWeek + 6))
+                     new DayViewModel(startDate.AddDays(toSunday + 0)),
+                     new DayViewModel(startDate.AddDays(toSunday + 1)),
+                     new DayViewModel(startDate.AddDays(toSunday + 2)),
+                     new DayViewModel(startDate.AddDays(toSunday + 3)),
+                     new DayViewModel(startDate.AddDays(toSunday + 4)),
+                     new DayViewModel(startDate.AddDays(toSunday + 5)),
+                     new DayViewModel(startDate.AddDays(toSunday + 6))
                 };
 
             var dateRange = Days.Select(x => x.Date);
