@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 004's FTP client against the NNService stand-in that .ci/run starts at the address in the
+    /// DorsaZa's FTP client against the NNService stand-in that .ci/run starts at the address in the
     /// settings; WORKSHOP_NNSERVICE says that it runs.
     /// </summary>
     public class SmsTests
