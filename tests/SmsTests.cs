@@ -82,7 +82,7 @@ namespace Tests
             var mobile = new MobileId { MobileNumber = "0770" + new Random().Next(1000000, 9999999), MobileID = "phone1" };
             var sms = new SendSMSViewModel(ftp);
             sms.SelectMobile(mobile);
-            var service = typeof(SendSMSViewModel).GetField("_fTPService", BindingFlags.NonPublic | BindingFlags.Instance);
+            var service = typeof(SendSMSViewModel).GetField("_ftpService", BindingFlags.NonPublic | BindingFlags.Instance);
             var idle = typeof(SendSMSViewModel).GetMethod("OnIdle", BindingFlags.NonPublic | BindingFlags.Instance);
 
             // An idle tick while the connection is down reads nothing; the next one reads again.

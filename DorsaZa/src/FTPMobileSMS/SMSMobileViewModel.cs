@@ -20,10 +20,10 @@ namespace DorsaZa.FTPMobileSMS
         /// </summary>
         protected override async void Loaded(object sender, RoutedEventArgs e)
         {
-            var fTPService = await  MobileWebService.Instance.FTP(new FTPLoginDetail());
+            var ftpService = await  MobileWebService.Instance.FTP(new FTPLoginDetail());
             // If the service reports no connection, SMSContext stays null.
-            if (fTPService.Exits == false) return;
-            SMSContext = new SendSMSViewModel(fTPService);
+            if (ftpService.Exits == false) return;
+            SMSContext = new SendSMSViewModel(ftpService);
             SMSContext.SelectMobile(new MobileId() { MobileNumber = MobileNumber , MobileID = MobileID});
 
             SMSContext.SendMessage = "Test message";

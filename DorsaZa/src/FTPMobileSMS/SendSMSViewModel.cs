@@ -9,7 +9,6 @@ using System.Linq;
 using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
-using static DorsaZa.DataModel.PhoneNumber;
 
 namespace DorsaZa.FTPMobileSMS
 {
@@ -29,21 +28,21 @@ namespace DorsaZa.FTPMobileSMS
             this.Forename = this.Surname = "?";
         }
 
-        public SendSMSViewModel(FTPService fTPService)  : this()
+        public SendSMSViewModel(FTPService ftpService)  : this()
         {
 
-            _fTPService = fTPService;
+            _ftpService = ftpService;
         }
 
         bool _isReading;
-        FTPService _fTPService;
+        FTPService _ftpService;
         IMobileNumber _mobileItem;
 
         protected override void OnIdle(object sender, EventArgs e)
         {
             // The flag stops a new scan starting while one is running, because each scan makes
             // several blocking remote calls.
-            if (_isReading || _mobileItem == null || _fTPService == null) return;
+            if (_isReading || _mobileItem == null || _ftpService == null) return;
 
             _isReading = true;
 
@@ -51,7 +50,7 @@ namespace DorsaZa.FTPMobileSMS
             IEnumerable<FTPItem> files;
             try
             {
-                files = _fTPService.FTPDirectory(_mobileItem.MobileNumber);
+                files = _ftpService.FTPDirectory(_mobileItem.MobileNumber);
             }
             catch (Exception ex) when (ex is CommunicationException || ex is TimeoutException)
             {
@@ -70,10 +69,10 @@ namespace DorsaZa.FTPMobileSMS
                     Thread.Sleep(100);
 
                     var path = _mobileItem.MobileNumber + "/" + notification.Name;
-                    var json = _fTPService.FTPDownLoadTextFile(path);
+                    var json = _ftpService.FTPDownLoadTextFile(path);
                     // Each notification is deleted once it has been read, so it is shown only
                     // once.
-                    _fTPService.DeleteFile(path);
+                    _ftpService.DeleteFile(path);
                     var smsStatus = SMSStatus.Create(json);
                     // Newest replies go on top of the received text.
                     RecivedMessage = smsStatus.Message + "\n" + RecivedMessage;
@@ -108,12 +107,12 @@ namespace DorsaZa.FTPMobileSMS
         {
             _mobileItem = mobileItem;
 
-            foreach (FTPItem notification in _fTPService.FTPDirectory(_mobileItem.MobileNumber))
+            foreach (FTPItem notification in _ftpService.FTPDirectory(_mobileItem.MobileNumber))
             {
                 try
                 {
                     var path = _mobileItem.MobileNumber + "/" + notification.Name;
-                    _fTPService.DeleteFile(path);
+                    _ftpService.DeleteFile(path);
                 }
                 catch
                 {
@@ -142,7 +141,7 @@ namespace DorsaZa.FTPMobileSMS
                     // The file is named after the recipient, so a second send to the same number
                     // before the phone picks up the first one overwrites it.
                     var path = _mobileItem.MobileNumber + "/SendMessage" + PhoneNumber + ".sms";
-                    _fTPService.FTPUploadTextFile(sendItem.ToString(), path); 
+                    _ftpService.FTPUploadTextFile(sendItem.ToString(), path); 
 
                     var sw = new Stopwatch();
                     sw.Start();
@@ -152,7 +151,7 @@ namespace DorsaZa.FTPMobileSMS
                     while (sw.ElapsedMilliseconds <5000 && !string.IsNullOrEmpty(reply))
                     {
                         Thread.Sleep(50);
-                        reply = _fTPService.FTPDownLoadTextFile(path);
+                        reply = _ftpService.FTPDownLoadTextFile(path);
                     }
                     sw.Stop();
                     // An empty result means the file was picked up; if the 5 seconds run out

@@ -17,7 +17,7 @@ namespace DorsaZa.FTPServer
     {
         #region Private Data
 
-        private FTPService _fTPService;
+        private FTPService _ftpService;
 
         private string[]  _folderNames;
 
@@ -25,8 +25,8 @@ namespace DorsaZa.FTPServer
         /// A null folder list shows every subfolder; otherwise only subfolders whose names are in
         /// the list are added as rows.
         /// </summary>
-        public FTPRootTreeNode(FTPService fTPService, params string[] folderNames) 
-            : this(fTPService)
+        public FTPRootTreeNode(FTPService ftpService, params string[] folderNames) 
+            : this(ftpService)
         {
             _folderNames = folderNames;
         }
@@ -39,19 +39,19 @@ namespace DorsaZa.FTPServer
 
         #region Constructors
 
-        public FTPRootTreeNode(FTPService fTPService)
+        public FTPRootTreeNode(FTPService ftpService)
         {
-            _fTPService = fTPService;
-            Name = fTPService.Login.FTPHostname;
+            _ftpService = ftpService;
+            Name = ftpService.Login.FTPHostname;
         }
 
         /// <summary>
         /// Child nodes start reading their folder at once; the returned task is not awaited, so the
         /// rows fill in after construction. A child's path runs from the root through its parent's.
         /// </summary>
-        public FTPRootTreeNode(FTPService fTPService, FTPItem item, string parentPath)
+        public FTPRootTreeNode(FTPService ftpService, FTPItem item, string parentPath)
         {
-            _fTPService = fTPService;
+            _ftpService = ftpService;
             Name = item.Name;
             _path = string.IsNullOrEmpty(parentPath) ? item.Name : parentPath + @"\" + item.Name;
             ReadFolder();
@@ -83,13 +83,13 @@ namespace DorsaZa.FTPServer
 
             await Task.Run(() =>
              {
-                 foreach (FTPItem item in _fTPService.FTPDirectory(_path))
+                 foreach (FTPItem item in _ftpService.FTPDirectory(_path))
                  {
                      if (item.IsFolder)
                      {
                          if (_folderNames == null || _folderNames.Contains(item.Name))
                          {
-                             NNViewModel.DispatchService.Invoke(() => Rows.Add(new FTPRootTreeNode(_fTPService, item, _path)));
+                             NNViewModel.DispatchService.Invoke(() => Rows.Add(new FTPRootTreeNode(_ftpService, item, _path)));
                          }
                      }
                      else
@@ -116,9 +116,9 @@ namespace DorsaZa.FTPServer
             // Every opened file is downloaded to the same local file, so each one overwrites the
             // one before. It keeps the file's extension, so it opens with the program for its type.
             string localPath = NNViewModel.DefaultPaths.LocationFor.ProgramDataPath + @"\FTPItem" + System.IO.Path.GetExtension(item.Name);
-            string imagePath = _path + @"\" + item.Name;
+            string ftpPath = _path + @"\" + item.Name;
 
-            if (_fTPService.FTPDownLoadFile(imagePath, localPath))
+            if (_ftpService.FTPDownLoadFile(ftpPath, localPath))
             {
                 System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(localPath) { UseShellExecute = true });
             }
@@ -131,7 +131,7 @@ namespace DorsaZa.FTPServer
             // service reports the delete went through.
             string ftpPath = _path + @"\" + item.Name;
 
-            if (_fTPService.DeleteFileMessageBox(ftpPath))
+            if (_ftpService.DeleteFileMessageBox(ftpPath))
             {
                 FileList.Items.Remove(item);
             }
@@ -143,7 +143,7 @@ namespace DorsaZa.FTPServer
 
             string ftpPath = _path + @"\" + item.Name;
 
-            if (_fTPService.DeleteFile(ftpPath))
+            if (_ftpService.DeleteFile(ftpPath))
             {
                 FileList.Items.Remove(item);
             }
