@@ -12,7 +12,7 @@ namespace CynoRel.Script
     public class WPFScriptToView : IWPFScript
     {
         private ISkinLayoutItem _skinLayout;
-        private string _wPFScript = string.Empty;
+        private string _storedWPFScript = string.Empty;
 
         public WPFScriptToView()
         {
@@ -41,18 +41,18 @@ namespace CynoRel.Script
                 }
             }
             // Baseline for HasChanged. NewLayout moves it forward after each save.
-            _wPFScript = WPFScript;
+            _storedWPFScript = WPFScript;
 
         }
 
         /// <summary>
         /// Plain string comparison: any edit, even whitespace, counts as a change.
         /// </summary>
-        public bool HasChanged => !WPFScript.Equals(_wPFScript);
+        public bool HasChanged => !WPFScript.Equals(_storedWPFScript);
 
-        public FrameworkElement GetView(string wPFscript, object dataContext)
+        public FrameworkElement GetView(string wpfScript, object dataContext)
         {
-            var view = GetView(wPFscript) as FrameworkElement;
+            var view = GetView(wpfScript) as FrameworkElement;
             // The XAML root must be a FrameworkElement. Otherwise view is null here and this line
             // throws.
             view.DataContext = dataContext;
@@ -60,7 +60,7 @@ namespace CynoRel.Script
             return view;
         }
 
-        public UIElement GetView(string wPFscript)
+        public UIElement GetView(string wpfScript)
         {
             // Cleared first, so Error and UIElement describe only this load.
             Error = string.Empty;
@@ -68,13 +68,13 @@ namespace CynoRel.Script
 
             try
             {
-                if (string.IsNullOrEmpty(wPFscript))
+                if (string.IsNullOrEmpty(wpfScript))
                 {
-                    wPFscript = WPFScript;
+                    wpfScript = WPFScript;
                 }
                 // GetBytes stores the text in WPFScript before Load runs, so even XAML that fails
                 // to parse becomes the current script.
-                UIElement = System.Windows.Markup.XamlReader.Load(new System.IO.MemoryStream(GetBytes(wPFscript))) as UIElement;
+                UIElement = System.Windows.Markup.XamlReader.Load(new System.IO.MemoryStream(GetBytes(wpfScript))) as UIElement;
             }
             catch (Exception ex)
             {
@@ -119,9 +119,9 @@ namespace CynoRel.Script
         public ISkinLayoutItem NewLayout(string name)
         {
             // Resets the baseline, so HasChanged is false until the next edit.
-            _wPFScript = WPFScript;
+            _storedWPFScript = WPFScript;
             _skinLayout.Name = name;
-            _skinLayout.WPFBytes = System.Text.Encoding.UTF8.GetBytes(_wPFScript);
+            _skinLayout.WPFBytes = System.Text.Encoding.UTF8.GetBytes(_storedWPFScript);
             // Stored as a serialized ImageItem[]; ByteArrayToObject<ImageItem[]> reads it back.
             _skinLayout.ImageBytes = ObjectToByteArray(Imageitems.ToArray());
             return _skinLayout;
@@ -142,13 +142,7 @@ namespace CynoRel.Script
                     using (var ms = new System.IO.MemoryStream())
                     {
                         bf.Serialize(ms, obj);
-                        var result = (ms == null) ? null : ms.ToArray();
-
-                        if (result == null)
-                        {
-                            result = new byte[] { };
-                        }
-                        return result;
+                        return ms.ToArray();
                     }
                 }
                 catch (Exception ) { }
@@ -210,16 +204,16 @@ namespace CynoRel.Script
             }
         }
 
-        private byte[] GetBytes(string wPFscript)
+        private byte[] GetBytes(string wpfScript)
         {
             // Side effect: the text being encoded becomes the current WPFScript, or the
             // placeholder when empty, which is then what is encoded.
-            WPFScript = string.IsNullOrEmpty(wPFscript) ? Empty() : wPFscript;
+            WPFScript = string.IsNullOrEmpty(wpfScript) ? Empty() : wpfScript;
 
             System.Text.Encoding encoding = System.Text.Encoding.UTF8;
-            if (!string.IsNullOrEmpty(wPFscript))
+            if (!string.IsNullOrEmpty(wpfScript))
             {
-                return encoding.GetBytes(wPFscript);
+                return encoding.GetBytes(wpfScript);
             }
 
             return encoding.GetBytes(WPFScript);
@@ -266,7 +260,7 @@ namespace CynoRel.Editor
     /// </summary>
     public class SkinEditorViewModel : ViewModel
     {
-        private Script.WPFScriptToView _wPFScriptToView;
+        private Script.WPFScriptToView _wpfScriptToView;
 
 
         private Action<object> _saveCommand;
@@ -275,7 +269,7 @@ namespace CynoRel.Editor
         private SkinEditorViewModel() { }
         private SkinEditorViewModel(ISkinLayoutItem skin, Action<object> saveCommand) : this()
         {
-            _wPFScriptToView = new Script.WPFScriptToView(skin);
+            _wpfScriptToView = new Script.WPFScriptToView(skin);
 
             PrintContext = new Printer.PrintPreviewCtrlModel();
             EditCommand = new Command(EditCommandExecute, null);
@@ -290,7 +284,7 @@ namespace CynoRel.Editor
         public SkinEditorViewModel(string name, ISkinLayoutItem skin, Action<object> saveCommand) : this(skin, saveCommand)
         {
             // Sets both names, so NewLayout saves the layout under this one.
-            Name = _wPFScriptToView.Name = name;
+            Name = _wpfScriptToView.Name = name;
         }
 
         protected override void OnIdle(object sender, EventArgs e)
@@ -334,14 +328,14 @@ namespace CynoRel.Editor
         {
             var dialog = new Editor.Image.ImageEditorViewModel
             {
-                ImageList = _wPFScriptToView.Imageitems
+                ImageList = _wpfScriptToView.Imageitems
             };
 
             if (await ShowDialogAsync(new Editor.Image.ImageEditorView(), dialog))
             {
                 // Only a confirmed dialog triggers a save. The wrapper is passed so the handler
                 // can read the layout.
-                this._saveCommand.Invoke(_wPFScriptToView);
+                this._saveCommand.Invoke(_wpfScriptToView);
             }
         }
 
@@ -349,7 +343,7 @@ namespace CynoRel.Editor
         #region Save Command
 
         public Command SaveCommand { get; }
-        public bool SaveCommandCanExecute(object parameter) => _wPFScriptToView?.HasChanged ?? false;
+        public bool SaveCommandCanExecute(object parameter) => _wpfScriptToView?.HasChanged ?? false;
 
         private void SaveCommandExecute(object parameter)
         {
@@ -363,7 +357,7 @@ namespace CynoRel.Editor
         {
             // Loading copies the text into the wrapper's WPFScript, even when parsing fails. Equal
             // text therefore means this text was already tried.
-            if (_wPFScriptToView.WPFScript.Equals(WPFScript))
+            if (_wpfScriptToView.WPFScript.Equals(WPFScript))
             {
                 return;
             }
@@ -373,26 +367,26 @@ namespace CynoRel.Editor
             {
                 if (string.IsNullOrEmpty(WPFScript))
                 {
-                    WPFScript = _wPFScriptToView.WPFScript;
+                    WPFScript = _wpfScriptToView.WPFScript;
                 }
 
                 PrintPreview = null;
                 // The edit view and the print preview each load their own element, because one WPF
                 // element can have only one parent and DocumentElement puts it on a FixedPage.
-                Context = _wPFScriptToView.GetView(WPFScript) as FrameworkElement;
+                Context = _wpfScriptToView.GetView(WPFScript) as FrameworkElement;
                 Context.DataContext = DataContext;
                 PrintPreviewEdit = new Printer.PrintPreviewCtrl() {
                     DataContext = new Printer.PrintPreviewCtrlModel(Printer.PageLayout.A4s, 70, new[] { new Printer.DocumentElement(this.Name, Context, Printer.PageLayout.A4s) })
                 };
 
 
-                var Element = new Printer.DocumentElement(this.Name, _wPFScriptToView.GetView(WPFScript, DataContext), Printer.PageLayout.A4s);
+                var element = new Printer.DocumentElement(this.Name, _wpfScriptToView.GetView(WPFScript, DataContext), Printer.PageLayout.A4s);
                 PrintPreview = new Printer.PrintPreviewCtrl() {
-                    DataContext = new Printer.PrintPreviewCtrlModel(Printer.PageLayout.A4s, 70, new[] { Element })
+                    DataContext = new Printer.PrintPreviewCtrlModel(Printer.PageLayout.A4s, 70, new[] { element })
                 };
 
                 // Kept so OnIdle can switch IsEnabled from SheetEnabled.
-                _wpfScriptElement = Element.Element;
+                _wpfScriptElement = element.Element;
 
                 Context.UpdateLayout();
             }
@@ -400,7 +394,7 @@ namespace CynoRel.Editor
             {
                 // ErrorMsg was cleared above, so it holds only this attempt's message: the
                 // wrapper's parse error, or else the exception's own.
-                ErrorMsg += "\n" + (string.IsNullOrEmpty(_wPFScriptToView?.Error) ? ex.Message : _wPFScriptToView.Error);
+                ErrorMsg += "\n" + (string.IsNullOrEmpty(_wpfScriptToView?.Error) ? ex.Message : _wpfScriptToView.Error);
             }
         }
 
@@ -432,7 +426,7 @@ namespace CynoRel.Editor
         /// <summary>
         /// Each read writes the current script and images into the layout and resets HasChanged.
         /// </summary>
-        public ISkinLayoutItem NewLayout => _wPFScriptToView.NewLayout(Name);
+        public ISkinLayoutItem NewLayout => _wpfScriptToView.NewLayout(Name);
 
         public object PrintPreview
         {
@@ -463,8 +457,7 @@ namespace CynoRel.Editor
             get
             {
                 // Builds a new array on each read.
-                var result =  _wPFScriptToView.Imageitems.ToArray();
-                return result;
+                return _wpfScriptToView.Imageitems.ToArray();
             }
         }
 
@@ -583,7 +576,7 @@ namespace CynoRel.Editor.PrinterInt
         public static readonly PageLayout A4Moderate = new PageLayout("21cm", "29.7cm", "1.91cm", "2.54cm");
 
         /// <summary>
-        /// Retrives Devive cap
+        /// Retrieves a device capability
         /// </summary>
         [DllImport("gdi32.dll")]
         static extern int GetDeviceCaps(System.IntPtr hdc, int nIndex);
@@ -599,14 +592,12 @@ namespace CynoRel.Editor.PrinterInt
         {
             // gdi32 is a Windows library; elsewhere the screen counts as unscaled.
             if (!System.OperatingSystem.IsWindows()) return 1;
-            float ScreenScalingFactor;
             // Example: 1080 physical lines reported as 864 logical lines gives 1080 / 864 = 1.25.
             System.IntPtr hdc = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero).GetHdc();
-            int capy = GetDeviceCaps(hdc, (int)PageLayout.DeviceCap.VERTRES);
+            int logicalScreenHeight = GetDeviceCaps(hdc, (int)PageLayout.DeviceCap.VERTRES);
             int physicalScreenHeight = GetDeviceCaps(hdc, (int)PageLayout.DeviceCap.DESKTOPVERTRES);
-            ScreenScalingFactor = (float)physicalScreenHeight / (float)capy;
 
-            return ScreenScalingFactor; // 1.25 = 125%
+            return (float)physicalScreenHeight / logicalScreenHeight; // 1.25 = 125%
         }
 
 
