@@ -10,10 +10,10 @@ namespace RalleLor.Communication
     /// </summary>
     public class FTPServerCollection : ObservableCollection<FTPRootTreeNode>
     {
-        public async Task Update(FTPService fTPService, params string[] folderNames)
+        public async Task Update(FTPService ftpService, params string[] folderNames)
         {
             Clear();
-            var root = new FTPRootTreeNode(fTPService, folderNames);
+            var root = new FTPRootTreeNode(ftpService, folderNames);
             Add(root);
             await root.ReadFolder();
         }

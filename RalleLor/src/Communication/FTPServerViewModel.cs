@@ -18,7 +18,7 @@ namespace RalleLor.Communication
         /// </summary>
         public static FTPLoginDetail FTPLogin { get; } = new FTPLoginDetail();
 
-        private FTPService _fTPService;
+        private FTPService _ftpService;
 
         #region Base methods
 
@@ -26,15 +26,15 @@ namespace RalleLor.Communication
         {
             using (MessageWindow.ShowMessageView("Loading FTP Service"))
             {
-                _fTPService = await MobileWebService.Instance.FTP(FTPLogin);
+                _ftpService = await MobileWebService.Instance.FTP(FTPLogin);
 
                 // Without a service the tree stays empty and SelectedItem stays null.
-                if (_fTPService.Exits)
+                if (_ftpService.Exits)
                 {
                     // The numbers of every stored communication record go to Items.Update with the
                     // service.
                     var numbers = DataSource.Tables.Communications.Items.Select(i => i.MobileNumber).ToArray();
-                    await Items.Update(_fTPService, numbers);
+                    await Items.Update(_ftpService, numbers);
                     SelectedItem = Items.FirstOrDefault();
                 }
             }

@@ -45,15 +45,15 @@ namespace RalleLor.Products.Parts
         {
             if (this._partNumber == null) return false;
 
-            var b = true;
+            var notStockedBySupplier = true;
 
             if (_partNumber.ContainsKey(this.PartNumber ?? string.Empty))
-                b = !_partNumber[this.PartNumber].Any(x => x.SupplierName.ToUpper().Trim().Equals(SupplierName?.ToUpper().Trim()));
+                notStockedBySupplier = !_partNumber[this.PartNumber].Any(x => x.SupplierName.ToUpper().Trim().Equals(SupplierName?.ToUpper().Trim()));
 
             return (base.IsDirty = 
                 !string.IsNullOrEmpty(PartNumber) && 
                 !string.IsNullOrEmpty(GroupName) && 
-                this.SelectedSupplier != null && b);
+                this.SelectedSupplier != null && notStockedBySupplier);
         }
 
         public override void CloseExecute(object parameter)
@@ -373,10 +373,10 @@ namespace RalleLor.Products.Parts
         {
             this._partItem.GroupName = this.GroupName;
             this._partItem.Location = this.Location;
-            this._partItem.SupplierID = this.SupplierID; ;
+            this._partItem.SupplierID = this.SupplierID;
             this._partItem.SupplierName = this.SupplierName;
             this._partItem.PartNumber= this.PartNumber;
-            this._partItem.LabourItem = this.LabourItem; ;
+            this._partItem.LabourItem = this.LabourItem;
             this._partItem.Description = this.Description;
             this._partItem.MinimumStock = this.MinimumStock;
             this._partItem.MaximumStock = this.MaximumStock;
@@ -559,22 +559,22 @@ namespace RalleLor.Products.Parts
         /// </summary>
         private void UpdateSearch()
         {            
-            this.StockList =  new ObservableCollection< StockItemDto >(RalleLor.DataModel.DataSource.Tables.StockList.Items.Where(x =>
+            this.StockList =  new ObservableCollection< StockItemDto >(DataSource.Tables.StockList.Items.Where(x =>
             {
-                var descriptionIsEmpty = string.IsNullOrEmpty(this.SearchDescription);
-                var groupNameIsEmpty = string.IsNullOrEmpty(this.SearchGroupName);
-                var partNumberIsEmpty = string.IsNullOrEmpty(this.SearchPartNumber);
+                var descriptionMatches = string.IsNullOrEmpty(this.SearchDescription);
+                var groupNameMatches = string.IsNullOrEmpty(this.SearchGroupName);
+                var partNumberMatches = string.IsNullOrEmpty(this.SearchPartNumber);
                 
-                if (!partNumberIsEmpty && x.PartNumber.Length >= this.SearchPartNumber?.Length)
-                    partNumberIsEmpty = x.PartNumber.Substring(0, this.SearchPartNumber.Length).ToUpper() == this.SearchPartNumber.ToUpper();
+                if (!partNumberMatches && x.PartNumber.Length >= this.SearchPartNumber?.Length)
+                    partNumberMatches = x.PartNumber.Substring(0, this.SearchPartNumber.Length).ToUpper() == this.SearchPartNumber.ToUpper();
                 
-                if (!descriptionIsEmpty && x.Description.Length >= this.SearchDescription?.Length)
-                    descriptionIsEmpty = x.Description.Substring(0, this.SearchDescription.Length).ToUpper() == this.SearchDescription.ToUpper();
+                if (!descriptionMatches && x.Description.Length >= this.SearchDescription?.Length)
+                    descriptionMatches = x.Description.Substring(0, this.SearchDescription.Length).ToUpper() == this.SearchDescription.ToUpper();
 
-                if (!groupNameIsEmpty && x.GroupName.Length >= this.SearchGroupName?.Length)
-                    groupNameIsEmpty = x.GroupName.Substring(0, this.SearchGroupName.Length).ToUpper() == this.SearchGroupName.ToUpper();
+                if (!groupNameMatches && x.GroupName.Length >= this.SearchGroupName?.Length)
+                    groupNameMatches = x.GroupName.Substring(0, this.SearchGroupName.Length).ToUpper() == this.SearchGroupName.ToUpper();
 
-                return partNumberIsEmpty && groupNameIsEmpty && descriptionIsEmpty;
+                return partNumberMatches && groupNameMatches && descriptionMatches;
             }).OrderBy(x=> x.GroupName));
             // A single result is always selected. Otherwise the previous selection is kept if its
             // ID is still in the results, and cleared if not.

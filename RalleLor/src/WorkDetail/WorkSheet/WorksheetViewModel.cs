@@ -333,7 +333,7 @@ namespace RalleLor.WorkDetail.WorkSheet
         private WorkDetailDto _rootWorkDetail;
         private WorkDetailDto _sundries;
         private WorkDetailDto _labour;
-        private WorkDetailDto _mOT;
+        private WorkDetailDto _mot;
 
         /// <summary>
         /// The editor's new layout goes to the table matching its type. Any other type is not
@@ -367,7 +367,7 @@ namespace RalleLor.WorkDetail.WorkSheet
             // appointment. Only when all match do the part rows decide.
             if (Sundries == _sundries.UnitPrice &&
                 Labour == _labour.UnitPrice &&
-                MOT == _mOT.UnitPrice &&
+                MOT == _mot.UnitPrice &&
                 Advice.Equals(_bookAppointmentDto.Advice))
             {
                 return JobSheetCollection.Any(j => j.HasChanged());
@@ -420,15 +420,15 @@ namespace RalleLor.WorkDetail.WorkSheet
 
             if (MOT > 0)
             {
-                _mOT.UnitPrice = MOT;
-                await DataSource.Tables.WorkDetail.SetItem(UpdateWorkDetail(_mOT));
+                _mot.UnitPrice = MOT;
+                await DataSource.Tables.WorkDetail.SetItem(UpdateWorkDetail(_mot));
             }
             else
             {
-                if (_mOT.ID > 0)
+                if (_mot.ID > 0)
                 {
-                    DataSource.Tables.WorkDetail.DeleteItem(_mOT);
-                    _mOT.UnitPrice = 0;
+                    DataSource.Tables.WorkDetail.DeleteItem(_mot);
+                    _mot.UnitPrice = 0;
                 }
             }
             foreach (JobSheetItem item in JobSheetCollection)
@@ -527,7 +527,7 @@ namespace RalleLor.WorkDetail.WorkSheet
                 DQty = 1,
                 UnitPrice = 0
             };
-            _mOT = new WorkDetailDto
+            _mot = new WorkDetailDto
             {
                 Description = "MOT",
                 PartNumber = "MOT",
@@ -560,8 +560,8 @@ namespace RalleLor.WorkDetail.WorkSheet
                 }
                 else if (dto.PartNumber.Equals("MOT"))
                 {
-                    _mOT = dto;
-                    MOT = _mOT.UnitPrice;
+                    _mot = dto;
+                    MOT = _mot.UnitPrice;
                 }
                 else
                 {
