@@ -295,8 +295,8 @@ namespace RalleLor.Custormer
 
       // Clearing first stops rows being duplicated when the list is initialised again after Apply.
       VehicleList.Clear();
-      foreach (var Vehicle in _vehicles.Where(x => x.CustomerRef.Equals(_customer.CustomerRef)))
-        VehicleList.Add(new CustomerVehicleItem(Vehicle) { RemoveItem = RemoveItem });
+      foreach (var vehicle in _vehicles.Where(x => x.CustomerRef.Equals(_customer.CustomerRef)))
+        VehicleList.Add(new CustomerVehicleItem(vehicle) { RemoveItem = RemoveItem });
     }
 
     private void RemoveItem(CustomerVehicleItem item)

@@ -146,38 +146,38 @@ namespace RalleLor.Vehicle
             if (_vehicles == null) return;
             VehicleList = new ObservableCollection<VehicleDetailDto>(_vehicles.Where(x =>
                 {
-                    var searchReg = string.IsNullOrEmpty(SearchRegnumber);
-                    var searchMake = string.IsNullOrEmpty(SearchCarMake);
-                    var searchModel = string.IsNullOrEmpty(SearchCarModel);
+                    var regMatches = string.IsNullOrEmpty(SearchRegnumber);
+                    var makeMatches = string.IsNullOrEmpty(SearchCarMake);
+                    var modelMatches = string.IsNullOrEmpty(SearchCarModel);
 
-                    if (!searchReg)
+                    if (!regMatches)
                     {
                         if (x.RegNumber != null)
                         {
-                            searchReg = x.RegNumber.Replace(" ", "").ToUpper().StartsWith(
+                            regMatches = x.RegNumber.Replace(" ", "").ToUpper().StartsWith(
                                         SearchRegnumber.Replace(" ", "").ToUpper(), StringComparison.Ordinal);
                         }
                     }
 
-                    if (!searchMake)
+                    if (!makeMatches)
                     {
                         if (x.CarMake?.Length >= SearchCarMake?.Length)
                         {
-                            searchMake = x.CarMake.Substring(0, SearchCarMake.Length).ToUpper() ==
+                            makeMatches = x.CarMake.Substring(0, SearchCarMake.Length).ToUpper() ==
                                          SearchCarMake.ToUpper();
                         }
                     }
 
-                    if (!searchModel)
+                    if (!modelMatches)
                     {
                         if (x.CarModel?.Length >= SearchCarModel?.Length)
                         {
-                            searchModel = x.CarModel.Substring(0, SearchCarModel.Length).ToUpper() ==
+                            modelMatches = x.CarModel.Substring(0, SearchCarModel.Length).ToUpper() ==
                                           SearchCarModel.ToUpper();
                         }
                     }
 
-                    return searchReg && searchMake && searchModel;
+                    return regMatches && makeMatches && modelMatches;
                 }).OrderBy(x => x.RegNumber)
             );
 

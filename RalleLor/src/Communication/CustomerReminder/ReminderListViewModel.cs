@@ -61,7 +61,7 @@ namespace RalleLor.Communication.CustomerReminder
                 // The query is deferred: it is counted once for the progress bar and run again by the
                 // loop. Only rows ticked to send and not yet sent are picked.
                 var sendingList = ReminderList.Where(x => x.SendMesage && !x.SentMesage);
-                using (var dlg = MessageWindow.ShowProgressBarView($"Sending SMS", sendingList.Count()))
+                using (var dlg = MessageWindow.ShowProgressBarView("Sending SMS", sendingList.Count()))
                 {
                     foreach (var item in sendingList)
                     {
@@ -139,11 +139,11 @@ namespace RalleLor.Communication.CustomerReminder
                 ?.MessageSent;
             // Keeps vehicles that have a customer ref and a due date in range. The sort uses the
             // range just stored above.
-            var item = DataSource.Tables.Vehicles.Items.Where(x =>
+            var vehicles = DataSource.Tables.Vehicles.Items.Where(x =>
                     !string.IsNullOrEmpty(x.CustomerRef) && CompareDate(_filterBy == RemainderEnum.MOT ? x.MOTdate : x.Servicedate))
                 .OrderBy(x => DueDateTime(x));
 
-            foreach (var vehicle in item)
+            foreach (var vehicle in vehicles)
             {
                 var customer =
                     DataSource.Tables.Customers.Items.Where(x => x.CustomerRef == vehicle.CustomerRef).FirstOrDefault();

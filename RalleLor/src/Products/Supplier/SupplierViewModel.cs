@@ -175,17 +175,17 @@ namespace RalleLor.Products.Supplier
 			SupplierItemViewModel vm = parameter as SupplierItemViewModel;
 			// NewValue writes any pending edits into the record before it is removed. Only
 			// SupplierDetailDto records are removed.
-			SupplierDetailDto part = vm?.NewValue() as SupplierDetailDto;
-			if (part != null)
+			SupplierDetailDto supplier = vm?.NewValue() as SupplierDetailDto;
+			if (supplier != null)
 			{
-				if (MessageBox.Show(Win, "Do you want to remove \r\n'" + part.SupplierName + "'", "Remove Supplier", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+				if (MessageBox.Show(Win, "Do you want to remove \r\n'" + supplier.SupplierName + "'", "Remove Supplier", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 				{
 					// The index is taken before removal so selection moves to the item that took
 					// its place. With 5 items, removing index 4 clamps to 3. Removing the only
 					// item gives -1 and leaves the selection as it was.
 					int idx = this.SupplierList.IndexOf(vm);
 					this.SupplierList.Remove(vm);
-					DataSource.Tables.SupplierDetail.DeleteItem(part);
+					DataSource.Tables.SupplierDetail.DeleteItem(supplier);
 					if (idx >= this.SupplierList.Count) idx = this.SupplierList.Count - 1;
 					if (idx >= 0 && this.SupplierList.Count > 0) this.SelectedSupplier = this.SupplierList[idx];
 				}

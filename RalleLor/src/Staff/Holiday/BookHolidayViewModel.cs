@@ -69,7 +69,7 @@ namespace RalleLor.Staff.Holiday
             // Must run before AddCommandExecute, which needs _bankHolidays and at least one row
             // for Min.
             _bankHolidays = UKBankHoliday.BankHolidays(DateTime.Now.Year);
-            var bankHolidayName = UKBankHoliday.BankHolidayNames(DateTime.Now.Year);
+            var bankHolidayNames = UKBankHoliday.BankHolidayNames(DateTime.Now.Year);
             var holidays = await DataSource.Tables.BookedHolidays.GetItems();
             BookedHolidays.Clear();
             foreach (var day in _bankHolidays)
@@ -80,7 +80,7 @@ namespace RalleLor.Staff.Holiday
                 {
                     StartDate = day.Date,
                     EndDate = day.Date,
-                    Comment = bankHolidayName[day.Date],
+                    Comment = bankHolidayNames[day.Date],
                     RemainingHolidays = _profile.Holidays - BookedHolidays.Count - 1
                 });
             }

@@ -30,11 +30,11 @@ namespace RalleLor.Staff.Holiday
             if (update != _update) return;
             foreach(var holiday in holidays)
             {
-                for (DateTime timer = holiday.StartDate; timer <= holiday.EndDate; timer = timer.AddDays(1))
+                for (DateTime date = holiday.StartDate; date <= holiday.EndDate; date = date.AddDays(1))
                 {
                     // Days with no calendar cell, weekends and bank holidays are left unmarked.
                     // This matches how booking counts days.
-                    var day = GetItem(timer);
+                    var day = GetItem(date);
                     if (day == null) continue;
                     if (day.IsWeekEnd) continue;
                     if (day.IsUkBankHoliday) continue;
