@@ -38,7 +38,7 @@ namespace RalleLor.Appointment
             NavigationMessenger.Register<CalendarDayValueChangedNotification>(this, async (n) =>
             {
                 var model = new AddAppointmentViewModel();
-                await model.Update(((ISelectedDateItem)n.Item).SelectedDate);
+                await model.Update(n.Item.SelectedDate);
 
                 // Only an applied dialog triggers a refresh.
                 if (await this.ShowDialogAsync(new AddAppointment(), model))
@@ -79,10 +79,6 @@ namespace RalleLor.Appointment
 
         private async Task UpdateAppointment()
         {
-            var firstDate = WeekDays.First();
-            var lastDate = WeekDays.Last();
-
-
             var items = (await DataModel.DataSource.Tables.BookAppointments.GetItems()).Where(x => IsDateInCurrentWeek(x.AppointmentDateTime));
             // The calendar is cleared right before refilling, after the read, so reloads that
             // overlap do not add duplicates.

@@ -6,7 +6,6 @@ namespace RalleLor.DataModel
     using System.ComponentModel;
     using System.Linq;
     using System.Threading.Tasks;
-    using static JaldeDor.SQLDatabase.IJaldeDor;
 
     public class CustomerInvoice : DatabaseModel<InvoiceDto>
     {

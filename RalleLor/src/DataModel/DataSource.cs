@@ -42,7 +42,7 @@ namespace RalleLor.DataModel
             _dataSource = new DataSource();
             SelectedUser = new UserLoginModel()
             {
-                AccessLevel = (AccesLevelEnum.User)
+                AccessLevel = AccesLevelEnum.User
             };
             // On a reset request every table is reloaded first, and only then does navigation move
             // to the appointment view.
@@ -132,7 +132,7 @@ namespace RalleLor.DataModel
                     Application.Current.Shutdown();
                     return;
                 }
-                Window window = new global::JaldeDor.Views.DatabaseCollectionView() { Owner = Application.Current.MainWindow };
+                Window window = new DatabaseCollectionView() { Owner = Application.Current.MainWindow };
                 window.ShowDialog();
                 DatabaseItem = await DatabaseCollection.Instance.GetSelectedDatabaseItem();
             }

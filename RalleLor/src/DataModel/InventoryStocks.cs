@@ -7,7 +7,6 @@ namespace RalleLor.DataModel
     using System.ComponentModel;
     using System.Linq;
     using System.Threading.Tasks;
-    using static JaldeDor.SQLDatabase.IJaldeDor;
 
     /// <summary>
     /// Inventory list table, one row per part number added.

@@ -39,8 +39,7 @@ namespace RalleLor.Staff
         protected override async void ApplyExecute(object parameter)
         {
             _profile = GetProperties();
-            int id = await DataSource.Tables.StaffProfiles.SetItem(_profile);
-            _profile.ID = id;
+            _profile.ID = await DataSource.Tables.StaffProfiles.SetItem(_profile);
             SetValues(_profile);
             base.ApplyExecute(parameter);
         }
@@ -79,8 +78,7 @@ namespace RalleLor.Staff
         /// </summary>
         protected override bool PropertyHasChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = "")
         {
-            bool result = base.PropertyHasChanged(propertyName);
-            if (!result) return false;
+            if (!base.PropertyHasChanged(propertyName)) return false;
 
             switch (propertyName)
             {

@@ -1,6 +1,5 @@
 namespace RalleLor.Custormer.Invoice
 {
-    using JaldeDor.SQLDatabase;
     using RalleLor.DataModel;
     using CynoRel;
     using CynoRel.Editor;
@@ -68,7 +67,6 @@ namespace RalleLor.Custormer.Invoice
             };
 
             this.ImageList = EditorContext.Imageitems;
-            var vat = this.VAT;
         }
 
         protected override void OnIdle(object sender, EventArgs e)
@@ -160,11 +158,11 @@ namespace RalleLor.Custormer.Invoice
 
             if (newLayout is DataTempladeDto template)
             {
-                await ((DatabaseModel<DataTempladeDto>)DataSource.Tables.WPFDataTemplades).SetItem(template);
+                await DataSource.Tables.WPFDataTemplades.SetItem(template);
             }
             else if (newLayout is SkinLayoutDto skinLayout)
             {
-                await ((DatabaseModel<SkinLayoutDto>)DataSource.Tables.SkinLayouts).SetItem(skinLayout);
+                await DataSource.Tables.SkinLayouts.SetItem(skinLayout);
             }
         }
 
